@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using SELTEZA.Controls;
 using SELTEZA.Grupos;
 using OfficePickers.ColorPicker;
-using SELTEZA.Drawables;
 using SELTEZA.Paineis.UI;
 
 namespace SELTEZA.Paineis {

@@ -1,4 +1,3 @@
-using SELTEZA.Drawables;
 using SELTEZA.Grupos;
 using SELTEZA.Serialization;
 using System;

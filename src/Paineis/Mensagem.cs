@@ -17,7 +17,6 @@ using Itenso.Rtf.Support;
 using Itenso.Rtf.Parser;
 using Itenso.Rtf;
 using Itenso.Rtf.Interpreter;
-using SELTEZA.Text;
 using SELTEZA.Fontes;
 using SELTEZA.Paineis.Properties;
 using XDesigner.RTF;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
-using SELTEZA.Data;
 using System.Drawing;
 using SELTEZA;
 using System.Xml;
