@@ -17,6 +17,16 @@ namespace SELTEZA.Controls
         /// <summary>Twips per pixel at 96 dpi.</summary>
         private const int TwipsPerPixel = 15;
 
+        /// <summary>
+        /// As on Windows, setting the direction the box already has (an inherited No) changes
+        /// nothing and raises no RightToLeftChanged.
+        /// </summary>
+        public override RightToLeft RightToLeft
+        {
+            get { return base.RightToLeft; }
+            set { if (value != base.RightToLeft) base.RightToLeft = value; }
+        }
+
         public static Size ImageGoalSize(Bitmap bmp)
         {
             return new Size(bmp.Width * TwipsPerPixel, bmp.Height * TwipsPerPixel);

@@ -22,6 +22,9 @@ namespace SELTEZA.Paineis
         public NumericUpDown UpDown { get { return (NumericUpDown)Control; } }
         public decimal Minimum { get { return UpDown.Minimum; } set { UpDown.Minimum = value; } }
         public decimal Maximum { get { return UpDown.Maximum; } set { UpDown.Maximum = value; } }
+
+        /// <summary>The box's own text; TextChanged comes once, from the box, as on Windows.</summary>
+        public override string Text { get { return UpDown.Text; } set { UpDown.Text = value; } }
     }
 
     /// <summary>One bar of ConfigForm's progress; workers write value, the UI thread shows it.</summary>

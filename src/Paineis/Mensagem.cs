@@ -621,9 +621,12 @@ namespace SELTEZA.Paineis
         {
             RichTextBox rtb = new RichTextBox();
             string original = rtb.Rtf = this.RTF;
-            if (rtb.Text.Length > 0)
+            // The box may show the closing paragraph mark as a trailing line break (Mono's does);
+            // the last character is the last one before it.
+            int len = rtb.Text.TrimEnd('\n').Length;
+            if (len > 0)
             {
-                rtb.Select(rtb.Text.Length - 1, 2);
+                rtb.Select(len - 1, 1);
                 rtb.SelectedRtf = "";
             }
             if (original != this.Text)
@@ -1009,7 +1012,7 @@ namespace SELTEZA.Paineis
                 // XMLdata has already been read on the line before, so a null element throws
                 // before this check and the exception is returned.
                 if (XMLdata == null) _align = ContentAlignment.MiddleCenter;
-                else if(tmp == "") _align = null;
+                else if(tmp == "") _align = XMLdata.HasAttribute("Align") ? null : (ContentAlignment?)ContentAlignment.MiddleCenter;
                 else _align = (ContentAlignment)Enum.Parse(typeof(ContentAlignment), tmp);
 
                 //font

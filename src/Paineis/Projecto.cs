@@ -328,7 +328,7 @@ namespace SELTEZA.Paineis
         {
             // Looks for an RTF picture group whose \picw value starts with key. The key goes into
             // the pattern as is.
-            Regex rx = new Regex(@"{\\pict[^}]*\\picw=" + key + @"[^}]*}", RegexOptions.Multiline);
+            Regex rx = new Regex(@"{\\pict[^}]*\\picw" + key + @"[^}]*}", RegexOptions.Multiline);
             foreach (Mensagem msg in All_Mensagens)
                 if (rx.Match(msg.RTF).Success) return true;
 

@@ -1,0 +1,186 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using SELTEZA;
+using SELTEZA.Controls;
+using SELTEZA.Paineis;
+using XDesigner.RTF;
+using Xunit;
+
+namespace Paineis.Tests
+{
+    public class TextosTests
+    {
+        [Fact]
+        public void GetTextResolvesLanguageSharedAliasTokenAndMissingKeys()
+        {
+            SELTEZA.Paineis.Properties.Settings.Default.Language = 1;
+            Assert.Equal("Destination", SettingsManager.getText("DESTINATION_TITLE"));
+            Assert.Equal("OK", SettingsManager.getText("OK"));
+            Assert.Equal("Card found", SettingsManager.getText("CFCARD_REMOVE_TITLE"));
+            Assert.Equal("Error", SettingsManager.getText("MAIN_PROJECT_SAVE_ERRORS_TITLE"));
+            Assert.Equal("EN_NO_SUCH_TEXT", SettingsManager.getText("NO_SUCH_TEXT"));
+            SELTEZA.Paineis.Properties.Settings.Default.Language = 2;
+            Assert.Equal("Destino", SettingsManager.getText("DESTINATION_TITLE"));
+            SELTEZA.Paineis.Properties.Settings.Default.Language = 1;
+        }
+    }
+
+    public class FontesTests
+    {
+        [Fact]
+        public void FontsLoadSortedAndMeasureGlyphsPlusSpacing()
+        {
+            var g = new SELTEZA.Grupos.GrupoFontsBmp();
+            g.LoadAllAsmDirectory();
+            Assert.True(g.Count >= 8);
+            for (int i = 1; i < g.Count; i++) Assert.True(g[i - 1].CompareTo(g[i]) <= 0);
+            var f = g["07x05"];
+            Assert.Equal(7, f.sizey);
+            Assert.Equal(5, f.sizex);
+            int a = f['A'].Width, b = f['B'].Width;
+            Assert.Equal(a + b + a + 2 * 2, f.getStringSize("ABA", 2).Width);
+            Assert.Equal(0, f.getStringSize("", 2).Width);
+            foreach (char c in "AZaz09 ~\u00C7\u00DC") Assert.True(f.ContainsKey(c), c.ToString());
+            Assert.False(f.ContainsKey('\n'));
+        }
+    }
+
+    public class HelpersTests
+    {
+        [Fact]
+        public void LatinAndDirectionOfTexts()
+        {
+            Assert.True(TextHelpers.isLatin("LISBOA \u00C9VORA 12"));
+            Assert.False(TextHelpers.isLatin("\u00E9")); // past the fonts' 221 glyphs
+            Assert.False(TextHelpers.isLatin("\u05E9\u05DC\u05D5\u05DD"));
+            Assert.Equal(RightToLeft.No, TextHelpers.RTL("LISBOA"));
+            Assert.Equal(RightToLeft.Yes, TextHelpers.RTL("A \u05E9\u05DC\u05D5\u05DD"));
+            Assert.Equal(RightToLeft.Yes, TextHelpers.RTL("\u0627\u0644\u0631\u064A\u0627\u0636"));
+        }
+
+        [Fact]
+        public void RtfIsReadIntoRunsAndPictures()
+        {
+            var d = new RTFDomDocument();
+            d.LoadRTFText(@"{\rtf1\ansi\deff0{\fonttbl{\f0\fnil Arial;}{\f1\fswiss Tahoma;}}{\colortbl ;\red255\green0\blue0;}" +
+                @"\f0\fs24 AB \cf1\f1\fs16 C\'c7\u1488?{\pict\pngblip\picw12\pich7\picwgoal180\pichgoal105 " + "\n" + @"89504e47}D\par}");
+            Assert.Equal(4, d.Elements.Count);
+            var t0 = (RTFDomText)d.Elements[0];
+            Assert.Equal("AB ", t0.Text);
+            Assert.Equal("Arial", t0.Format.FontName);
+            Assert.Equal(12f, t0.Format.FontSize);
+            var t1 = (RTFDomText)d.Elements[1];
+            Assert.Equal("C\u00C7\u05D0", t1.Text);
+            Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), t1.Format.TextColor.ToArgb());
+            Assert.Equal("Tahoma", t1.Format.FontName);
+            Assert.Equal(8f, t1.Format.FontSize);
+            Assert.Equal(12, ((RTFDomImage)d.Elements[2]).Width);
+            Assert.Equal("D", ((RTFDomText)d.Elements[3]).Text);
+        }
+
+        [Fact]
+        public void EditorPaintsResizesConvertsAndClears()
+        {
+            using (var e = new EditorBitmaps { Zoom = 10 })
+            {
+                int changed = 0;
+                e.Changed += (s, a) => changed++;
+                e.Bmp = new Bitmap(4, 3);
+                e.Color1 = Color.Red;
+                MethodInfo down = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+                down.Invoke(e, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 25, 15, 0) });
+                down.Invoke(e, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                Assert.Equal(Color.Red.ToArgb(), e.Bmp.GetPixel(2, 1).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), e.Bmp.GetPixel(0, 0).ToArgb());
+                e.Largura = 6;
+                e.Altura = 2;
+                Assert.Equal(new Size(6, 2), e.Bmp.Size);
+                Assert.Equal(Color.Red.ToArgb(), e.Bmp.GetPixel(2, 1).ToArgb());
+                e.Bmp.SetPixel(5, 0, Color.FromArgb(40, 40, 40));
+                e.ConverterParaMono();
+                Assert.Equal(Color.White.ToArgb(), e.Bmp.GetPixel(2, 1).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), e.Bmp.GetPixel(5, 0).ToArgb());
+                e.Clear();
+                Assert.Equal(Color.Black.ToArgb(), e.Bmp.GetPixel(2, 1).ToArgb());
+                Assert.True(changed >= 5);
+            }
+        }
+    }
+
+    public class ProjectoTests
+    {
+        static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null,
+                Array.ConvertAll(args, a => a.GetType()), null).Invoke(o, args);
+        }
+
+        static void CloseDialogs()
+        {
+            foreach (Form d in new System.Collections.ArrayList(Application.OpenForms))
+                if (!(d is MainForm)) d.BeginInvoke((Action)d.Close);
+        }
+
+        [Fact]
+        public void TwoSignsTwoDestinationsSavedAndOpenedAsUb0()
+        {
+            Program.PROJECTO = new Projecto();
+            Program.PROJECTO.configs.Add(new ConfigPainel(112, 16, DisplayTypes.Mono));
+            Program.PROJECTO.configs.Add(new ConfigPainel(32, 8, DisplayTypes.Hibrid));
+            string[][] textos = { new[] { "12", "LISBOA", "ORIENTE" }, new[] { "7", "PORTO", "" } };
+            string[] ids = { "00012", "00007" };
+            for (int d = 0; d < 2; d++)
+            {
+                Destino dest = new Destino(ids[d], textos[d][1]);
+                for (int s = 0; s < 2; s++)
+                {
+                    InfoIndicador ii = new InfoIndicador();
+                    Pagina p = ii[0];
+                    p.Num.Text = textos[d][0];
+                    p[0].Text = textos[d][1];
+                    if (textos[d][2] != "") p[1].Text = textos[d][2];
+                    PainelBuilder.ProcessPagina(Program.PROJECTO.configs[s], p);
+                    Assert.True(p.SerializedSize > 0);
+                    dest.Add(ii);
+                }
+                Program.PROJECTO.grupoDestinos.Add(dest);
+            }
+            Program.PROJECTO.grupoDestinos[0][0].Add(new Pagina());
+            Program.PROJECTO.grupoDestinos[0][0][1][0].Text = "SEGUNDA";
+            string file = Path.Combine(Path.GetTempPath(), "paineis-test.ub0");
+            MainForm f;
+            // The test host's own arguments reach MainForm's command-line Open, which answers
+            // with an "unknown file" message box: close it.
+            using (new System.Threading.Timer(_ => CloseDialogs(), null, 500, 500))
+                f = new MainForm();
+            try
+            {
+                Call(f, "Save", file);
+                byte[] bytes = File.ReadAllBytes(file);
+                string trailer = System.Text.Encoding.Default.GetString(bytes, bytes.Length - 128, 128);
+                Assert.StartsWith("<!--", trailer);
+                Assert.Equal(2, bytes[0]);
+                Program.PROJECTO = new Projecto();
+                Assert.Equal(true, Call(f, "OpenUBxFile", file));
+            }
+            finally { f.Dispose(); }
+            Projecto prj = Program.PROJECTO;
+            Assert.Equal(2, prj.NumIndicadores);
+            Assert.Equal(DisplayTypes.Hibrid, prj.configs[1].Tipo);
+            Assert.Equal(new[] { "00007", "00012" }, prj.All_Destinos.ConvertAll(d => d.ID).ToArray());
+            Destino lisboa = prj.grupoDestinos[1];
+            Assert.Equal("LISBOA", lisboa.Descricao);
+            Assert.Equal(2, lisboa[0].Count);
+            Assert.Equal("12", lisboa[1][0].Num.Text);
+            Assert.Equal("ORIENTE", lisboa[0][0][1].Text);
+            Assert.Equal("", lisboa[1][0][1].Text); // no room for a second line on 8 rows: auto layout cut it
+            Assert.Equal("SEGUNDA", lisboa[0][1][0].Text);
+            Assert.Equal("PORTO", prj.grupoDestinos[0][0][0][0].Text);
+            Assert.Equal(System.Drawing.ContentAlignment.MiddleCenter, lisboa[0][0][0].Align);
+            Assert.Same(lisboa[0][0], lisboa[0][0][0].Pagina);
+        }
+    }
+}
