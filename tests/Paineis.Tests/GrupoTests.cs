@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Paineis.Tests
 {
-    public class Item : IChangedNotification
+    public class Item : IChangedNotification, System.IComparable
     {
         public string Nome { get; set; }
         public int Valor;
@@ -19,6 +19,7 @@ namespace Paineis.Tests
         public event ChangedEventHandler Changed;
         public void OnChanged(object sender, UpdateEventArgs e) { if (Changed != null) Changed(sender, e); }
         public override string ToString() { return Nome; }
+        public int CompareTo(object o) { return string.Compare(Nome, ((Item)o).Nome); }
     }
 
     class GrupoComUndo : Grupo
@@ -134,6 +135,24 @@ namespace Paineis.Tests
                 a.OnChanged(a, new UpdateEventArgs(UpdateActions.Update, 0, a));
                 g.RemoveAt(0);
                 Assert.Equal(new object[] { "b", "z" }, ItemsOf(d));
+            }
+        }
+
+        [Fact]
+        public void ListaRowsFollowTheGroup()
+        {
+            var g = new Grupo();
+            g.Add(new Item("b"));
+            using (var l = new Lista())
+            {
+                l.SetBinding(g, typeof(Item), "Nome", "INDEX");
+                g.Add(new Item("a"));
+                g.Insert(0, new Item("c"));
+                g.RemoveAt(1);
+                Assert.Equal(new[] { "c", "a" }, new[] { l.Items[0].Text, l.Items[1].Text });
+                Assert.Equal("0", l.Items[0].SubItems[1].Text);
+                g.Sort(); // rebuilt from the group
+                Assert.Equal(new[] { "a", "c" }, new[] { l.Items[0].Text, l.Items[1].Text });
             }
         }
 

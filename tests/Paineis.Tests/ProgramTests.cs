@@ -124,6 +124,36 @@ namespace Paineis.Tests
                 if (!(d is MainForm)) d.BeginInvoke((Action)d.Close);
         }
 
+        static MainForm NewMainForm()
+        {
+            // The test host's own arguments reach MainForm's command-line Open, which answers
+            // with an "unknown file" message box: close it.
+            using (new System.Threading.Timer(_ => CloseDialogs(), null, 500, 500))
+                return new MainForm();
+        }
+
+        [Fact]
+        public void CsvLinesBecomeDestinationsWithPagesPerSign()
+        {
+            Program.PROJECTO = new Projecto();
+            string file = Path.Combine(Path.GetTempPath(), "paineis-test.csv");
+            File.WriteAllLines(file, new[] { "c;comment", "12;LISBOA ORIENTE DIRECTO;12;LISBOA;ORIENTE;;5;LX;;", ";;9;;;", "x" });
+            MainForm f = NewMainForm();
+            try { Assert.Equal(true, Call(f, "ImportCSVFile", file)); }
+            finally { f.Dispose(); }
+            Projecto prj = Program.PROJECTO;
+            Assert.Equal(2, prj.grupoDestinos.Count);
+            Destino d = prj.grupoDestinos[0];
+            Assert.Equal("00002", d.ID); // an empty ID takes the line count
+            Destino lx = prj.grupoDestinos[1];
+            Assert.Equal("00012", lx.ID);
+            Assert.Equal("LISBOA ORIENTE D", lx.Descricao);
+            Assert.Equal(2, lx.Count);
+            Assert.Equal("12", lx[0][0].Num.Text);
+            Assert.Equal("ORIENTE", lx[0][0][1].Text);
+            Assert.Equal("LX", lx[1][0][0].Text);
+        }
+
         [Fact]
         public void TwoSignsTwoDestinationsSavedAndOpenedAsUb0()
         {
@@ -151,11 +181,7 @@ namespace Paineis.Tests
             Program.PROJECTO.grupoDestinos[0][0].Add(new Pagina());
             Program.PROJECTO.grupoDestinos[0][0][1][0].Text = "SEGUNDA";
             string file = Path.Combine(Path.GetTempPath(), "paineis-test.ub0");
-            MainForm f;
-            // The test host's own arguments reach MainForm's command-line Open, which answers
-            // with an "unknown file" message box: close it.
-            using (new System.Threading.Timer(_ => CloseDialogs(), null, 500, 500))
-                f = new MainForm();
+            MainForm f = NewMainForm();
             try
             {
                 Call(f, "Save", file);
