@@ -154,6 +154,39 @@ namespace Paineis.Tests
             Assert.Equal("LX", lx[1][0][0].Text);
         }
 
+        static byte[] Bloco(byte type, params byte[] data)
+        {
+            var b = new System.Collections.Generic.List<byte> { 0x0d, 0x0a, 0x3b, 0x3b, 0x82, (byte)(data.Length + 5), type, 0, 0, 0, 0 };
+            b.AddRange(data);
+            return b.ToArray();
+        }
+
+        [Fact]
+        public void U22BlocksBecomeAnAutoFormattedProject()
+        {
+            var f = new System.Collections.Generic.List<byte> { 0, 0, 0, 11, 0x70, 0, 0, 0, 0, 1, 0, 16, 112, 0, 0 };
+            f.AddRange(Bloco(0x75, System.Text.Encoding.ASCII.GetBytes("00012LISBOA          ")));
+            f.AddRange(Bloco(0x80, 1, 7, 0x03, 0, 0, 2, (byte)'1', (byte)'2', 0, 0, 6, (byte)'L', (byte)'I', (byte)'S', (byte)'B', (byte)'O', (byte)'A'));
+            f.AddRange(new byte[] { 0x0d, 0x0a, 0x3b, 0x3b, 0x3b });
+            string file = Path.Combine(Path.GetTempPath(), "paineis-test.u22");
+            File.WriteAllBytes(file, f.ToArray());
+            Program.PROJECTO = new Projecto();
+            MainForm m = NewMainForm();
+            try { Assert.Equal(true, Call(m, "ImportU22File", file)); }
+            finally { m.Dispose(); }
+            Projecto prj = Program.PROJECTO;
+            Assert.Equal(new ConfigPainel(112, 16, DisplayTypes.Mono), prj.configs[0]);
+            Destino d = prj.grupoDestinos[0];
+            Assert.Equal("00012", d.ID);
+            Assert.Equal("LISBOA", d.Descricao);
+            Pagina p = d[0][0];
+            Assert.Equal(7, p.Duracao);
+            Assert.True(p.ModoAuto);
+            Assert.Equal("12", p.Num.Text);
+            Assert.Equal("LISBOA", p[0].Text);
+            Assert.True(p[0].Tamanho > 0); // auto format grew the line to the sign
+        }
+
         [Fact]
         public void TwoSignsTwoDestinationsSavedAndOpenedAsUb0()
         {
@@ -193,6 +226,7 @@ namespace Paineis.Tests
                 Assert.Equal(true, Call(f, "OpenUBxFile", file));
             }
             finally { f.Dispose(); }
+            Assert.Equal(file, SELTEZA.Paineis.Properties.Settings.Default.RecentProjects[0]);
             Projecto prj = Program.PROJECTO;
             Assert.Equal(2, prj.NumIndicadores);
             Assert.Equal(DisplayTypes.Hibrid, prj.configs[1].Tipo);
