@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace SELTEZA.Controls
@@ -25,6 +26,38 @@ namespace SELTEZA.Controls
         {
             get { return base.RightToLeft; }
             set { if (value != base.RightToLeft) base.RightToLeft = value; }
+        }
+
+        /// <summary>
+        /// The box's RTF. As on Windows, the paragraph mark that closes the text is not read as
+        /// a line break; Mono's box read it as one, so each round trip added a line.
+        /// </summary>
+        public new string Rtf
+        {
+            get { return base.Rtf; }
+            set { base.Rtf = ClosingPar.Replace(value, ""); }
+        }
+
+        /// <summary>
+        /// The selection as RTF; setting "" deletes the selection (Mono's box threw when that
+        /// left the box empty).
+        /// </summary>
+        public new string SelectedRtf
+        {
+            get { return base.SelectedRtf; }
+            set { if (value == "") SelectedText = ""; else base.SelectedRtf = value; }
+        }
+
+        private static readonly Regex ClosingPar = new Regex(@"(?<!\\)\\par(?=[\s}]*$)");
+
+        /// <summary>
+        /// As on Windows, a click gives the box the focus. Mono's click only makes it the active
+        /// control, which takes the focus only while its form already holds it.
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (!Focused) Focus();
+            base.OnMouseDown(e);
         }
 
         public static Size ImageGoalSize(Bitmap bmp)

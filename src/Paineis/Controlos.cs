@@ -25,6 +25,19 @@ namespace SELTEZA.Paineis
 
         /// <summary>The box's own text; TextChanged comes once, from the box, as on Windows.</summary>
         public override string Text { get { return UpDown.Text; } set { UpDown.Text = value; } }
+
+        /// <summary>The box's own TextChanged, which Mono's host does not pass on.</summary>
+        public new event EventHandler TextChanged { add { UpDown.TextChanged += value; } remove { UpDown.TextChanged -= value; } }
+
+        /// <summary>Keeps the size it is given, as the box's preferred size does on Windows.</summary>
+        public override Size GetPreferredSize(Size constrainingSize) { return Size; }
+    }
+
+    /// <summary>A text box on a tool strip that keeps the size it is given, as on Windows.</summary>
+    public class TextBoxToolStrip : ToolStripTextBox
+    {
+        /// <summary>Mono's box would take its text's width.</summary>
+        public override Size GetPreferredSize(Size constrainingSize) { return Size; }
     }
 
     /// <summary>One bar of ConfigForm's progress; workers write value, the UI thread shows it.</summary>

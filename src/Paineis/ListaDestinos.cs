@@ -23,6 +23,8 @@ namespace SELTEZA.Paineis
         /// reselect the list before the new destination is added.
         /// </summary>
         private bool disableRefresh = false;
+        /// <summary>The filter text the list was last rebuilt for.</summary>
+        private string filtro = "";
         private Grupo grupo;
 
         private IContainer components = null;
@@ -33,7 +35,7 @@ namespace SELTEZA.Paineis
         private ToolStripButton DeleteDestino;
         private ToolStripLabel toolStripLabel7;
         private ToolStripLabel toolStripLabel2;
-        private ToolStripTextBox filterTextBox;
+        private TextBoxToolStrip filterTextBox;
         private Consola consola;
         private ComboBoxEx cmbDestino;
 
@@ -301,6 +303,11 @@ namespace SELTEZA.Paineis
 
         private void filterTextBox_TextChanged(object sender, EventArgs e)
         {
+            // Mono raises TextChanged also when the text stays the same; only a real change
+            // filters.
+            if (filterTextBox.Text == filtro)
+                return;
+            filtro = filterTextBox.Text;
             if (!disableRefresh)
             {
                 RefreshListaDestinos();
@@ -378,7 +385,7 @@ namespace SELTEZA.Paineis
             this.DeleteDestino = new ToolStripButton();
             this.toolStripLabel7 = new ToolStripLabel();
             this.toolStripLabel2 = new ToolStripLabel();
-            this.filterTextBox = new ToolStripTextBox();
+            this.filterTextBox = new TextBoxToolStrip();
             this.consola = new Consola();
             this.mainGroupBox.SuspendLayout();
             this.Barra.SuspendLayout();

@@ -338,7 +338,7 @@ namespace SELTEZA.Paineis
             // Text that starts with an RTF header is taken as RTF. Any other text is taken as
             // plain text and turned into RTF.
             set {
-                using (RichTextBox rtb = new RichTextBox())
+                using (ExRichTextBox rtb = new ExRichTextBox())
                 {
                     if (value.StartsWith(@"{\rtf"))
                     {
@@ -619,14 +619,11 @@ namespace SELTEZA.Paineis
         /// </summary>
         public bool EncolheCortandoTexto()
         {
-            RichTextBox rtb = new RichTextBox();
+            ExRichTextBox rtb = new ExRichTextBox();
             string original = rtb.Rtf = this.RTF;
-            // The box may show the closing paragraph mark as a trailing line break (Mono's does);
-            // the last character is the last one before it.
-            int len = rtb.Text.TrimEnd('\n').Length;
-            if (len > 0)
+            if (rtb.Text.Length > 0)
             {
-                rtb.Select(len - 1, 1);
+                rtb.Select(rtb.Text.Length - 1, 1);
                 rtb.SelectedRtf = "";
             }
             if (original != this.Text)

@@ -92,7 +92,7 @@ namespace SELTEZA.Paineis
             this.BarraManualAuto.ImageScalingSize = new System.Drawing.Size(34, 30);
             this.BarraManualAuto.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ManualAuto});
-            this.BarraManualAuto.Location = new System.Drawing.Point(350, 14);
+            this.BarraManualAuto.Location = new System.Drawing.Point(358, 14);
             this.BarraManualAuto.Name = "BarraManualAuto";
             this.BarraManualAuto.Padding = new System.Windows.Forms.Padding(0);
             this.BarraManualAuto.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;

@@ -22,6 +22,8 @@ namespace Paineis.Tests
             Assert.Equal("Card found", SettingsManager.getText("CFCARD_REMOVE_TITLE"));
             Assert.Equal("Error", SettingsManager.getText("MAIN_PROJECT_SAVE_ERRORS_TITLE"));
             Assert.Equal("EN_NO_SUCH_TEXT", SettingsManager.getText("NO_SUCH_TEXT"));
+            Assert.Equal("Destination", SettingsManager.getText("MAIN_DESTINATION_DELETE_TITLE"));
+            Assert.Equal("Image editor", SettingsManager.getText("BITMAP_EDIT_APPLYCHANGES_TITLE"));
             SELTEZA.Paineis.Properties.Settings.Default.Language = 2;
             Assert.Equal("Destino", SettingsManager.getText("DESTINATION_TITLE"));
             SELTEZA.Paineis.Properties.Settings.Default.Language = 1;

@@ -461,7 +461,7 @@ namespace SELTEZA.Paineis.UI
             this.hasFocus = false;
             //Arranjar e formatar...
             int selStart = this.Txt.SelectionStart, Lenbefore = this.Txt.TextLength;
-            using (RichTextBox tmp = new RichTextBox())
+            using (ExRichTextBox tmp = new ExRichTextBox())
             {
                 tmp.Rtf = this.Txt.Rtf;//Ler a string de uma só vez
                 // Done one character at a time because SelectionFont is null when a selection
