@@ -50,7 +50,8 @@ namespace SELTEZA.Listas
             Enabled = true;   
         }
         /// <summary>
-        /// Insert and Delete return here because the base handler already applies them to the rows.
+        /// Insert, Delete and Add return here because the base handler already applies them to the
+        /// rows.
         /// </summary>
         void CallRefresh(object sender, UpdateEventArgs e)
         {
@@ -60,14 +61,8 @@ namespace SELTEZA.Listas
             {
                 case UpdateActions.Insert:
                 case UpdateActions.Delete:
-                    return;
                 case UpdateActions.Add:
-                    this.Items.Add(getItem(e.Index, e.Value, false));
-                    this.Items[Items.Count - 1].Selected = true;
-                    this.Items[Items.Count - 1].Focused = true;
-                    EnsureVisible(Items.Count - 1);
-                    this.Focus();
-                    break;
+                    return;
                 case UpdateActions.Sort:
                     RefreshItems();
                     break;

@@ -182,14 +182,16 @@ namespace SELTEZA.Paineis
             int j = 128 + 32 * Program.PROJECTO.grupoDestinos.Count;
             foreach (Destino d in Program.PROJECTO.grupoDestinos)
             {
+                // Each ID takes the 5 bytes the offsets count, padded as a .csv import pads it.
+                string id = d.ID.PadLeft(5, '0');
                 IdxEntry ie = new IdxEntry();
-                ie.str = d.ID;
+                ie.str = id;
                 ie.idx = i;
                 l2x.Add(ie);
                 ie = new IdxEntry();
                 // PadRight pads short descriptions but does not cut long ones. ASCII turns other
                 // characters into '?'.
-                ie.str = d.ID + d.Descricao.PadRight(16);
+                ie.str = id + d.Descricao.PadRight(16);
                 ie.idx = j;
                 // l2bmp must hold one block per destination in the same order as grupoDestinos.
                 j += l2bmp[i].Count;
@@ -326,9 +328,9 @@ namespace SELTEZA.Paineis
 
         internal bool UsesImage(string key)
         {
-            // Looks for an RTF picture group whose \picw value starts with key. The key goes into
-            // the pattern as is.
-            Regex rx = new Regex(@"{\\pict[^}]*\\picw" + key + @"[^}]*}", RegexOptions.Multiline);
+            // Looks for an RTF picture group whose \picw value is key (no digit follows it). The
+            // key goes into the pattern as is.
+            Regex rx = new Regex(@"{\\pict[^}]*\\picw" + key + @"(?![0-9])[^}]*}", RegexOptions.Multiline);
             foreach (Mensagem msg in All_Mensagens)
                 if (rx.Match(msg.RTF).Success) return true;
 

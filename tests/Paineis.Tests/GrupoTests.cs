@@ -156,6 +156,20 @@ namespace Paineis.Tests
             }
         }
 
+        [Fact]
+        public void ListaDropShowsEachAddedItemOnce()
+        {
+            var g = new Grupo();
+            g.Add(new Item("zeta"));
+            using (var l = new ListaDrop())
+            {
+                l.SetBinding(g, typeof(Item), new Grupo(), "Nome");
+                g.Add(new Item("eta"));
+                Assert.Equal(new[] { "zeta", "eta" }, new[] { l.Items[0].Text, l.Items[1].Text });
+                Assert.Equal(2, l.Items.Count);
+            }
+        }
+
         internal static object[] ItemsOf(ComboBox d)
         {
             var o = new object[d.Items.Count];

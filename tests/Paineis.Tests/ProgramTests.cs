@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using SELTEZA;
@@ -154,6 +155,47 @@ namespace Paineis.Tests
             Assert.Equal("12", lx[0][0].Num.Text);
             Assert.Equal("ORIENTE", lx[0][0][1].Text);
             Assert.Equal("LX", lx[1][0][0].Text);
+        }
+
+        [Fact]
+        public void SavedOffsetsPointAtTheirBlocksWithShortIds()
+        {
+            Program.PROJECTO = new Projecto();
+            Program.PROJECTO.configs.Add(new ConfigPainel(112, 16, DisplayTypes.Mono));
+            foreach (string id in new[] { "00003", "12", "7" })
+            {
+                Destino d = new Destino(id, "D" + id);
+                InfoIndicador ii = new InfoIndicador();
+                ii[0][0].Text = "L" + id;
+                PainelBuilder.ProcessPagina(Program.PROJECTO.configs[0], ii[0]);
+                d.Add(ii);
+                Program.PROJECTO.grupoDestinos.Add(d);
+            }
+            System.Collections.Generic.List<System.Collections.Generic.List<byte>> blocos = StaticFunctions.OrganizaMemoria();
+            byte[] bytes = Program.PROJECTO.Serialize().ToArray();
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Equal(Program.PROJECTO.grupoDestinos[i].ID.PadLeft(5, '0'), System.Text.Encoding.ASCII.GetString(bytes, 128 + 25 * i, 5));
+                int offset = BitConverter.ToInt32(bytes, 128 + 25 * i + 21);
+                Assert.Equal(blocos[i].ToArray(), bytes.Skip(offset).Take(blocos[i].Count).ToArray());
+            }
+            Assert.Equal("00007", System.Text.Encoding.ASCII.GetString(bytes, 128 + 75 + 7, 5)); // the index, sorted by ID
+        }
+
+        [Fact]
+        public void ImageInUseMatchesTheWholeKey()
+        {
+            Program.PROJECTO = new Projecto();
+            // Mono's box drops pictures, so the message is built with its RTF as Windows keeps it.
+            string rtf = @"{\rtf1\ansi " + new ExRichTextBox().GetImageString(new Bitmap(2, 2), "12") + "}";
+            Destino d = new Destino("00001", "D");
+            InfoIndicador ii = new InfoIndicador();
+            ii[0].Num = new Mensagem(TipoMsg.Text, rtf, "", null, 0, 0, null, false, false, false, null, null, null, null,
+                new System.Collections.Generic.List<MsgObject>(), null);
+            d.Add(ii);
+            Program.PROJECTO.grupoDestinos.Add(d);
+            Assert.True(Program.PROJECTO.UsesImage("12"));
+            Assert.False(Program.PROJECTO.UsesImage("1"));
         }
 
         static byte[] Bloco(byte type, params byte[] data)
