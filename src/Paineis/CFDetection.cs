@@ -33,7 +33,7 @@ namespace SELTEZA.Paineis
             try
             {
                 foreach (DriveInfo d in DriveInfo.GetDrives())
-                    if (d.DriveType == DriveType.Removable && d.IsReady)
+                    if ((d.DriveType == DriveType.Removable || RemovableOnLinux(d)) && d.IsReady)
                     {
                         found = d.RootDirectory.FullName;
                         break;
@@ -41,6 +41,28 @@ namespace SELTEZA.Paineis
             }
             catch (IOException) { }
             drive = found;
+        }
+
+        /// <summary>
+        /// Mono on Linux reports no drive as Removable: there a mounted drive counts when the
+        /// system marks its block device removable (/sys/block/&lt;device&gt;/removable is 1, the
+        /// device taken from the mount table; a partition's is its disk's).
+        /// </summary>
+        private static bool RemovableOnLinux(DriveInfo d)
+        {
+            if (!File.Exists("/proc/mounts"))
+                return false;
+            foreach (string line in File.ReadAllLines("/proc/mounts"))
+            {
+                string[] f = line.Split(' ');
+                if (f.Length < 2 || f[1].Replace("\\040", " ") != d.Name)
+                    continue;
+                string dev = Path.GetFileName(f[0]);
+                foreach (string disk in Directory.GetDirectories("/sys/block"))
+                    if (Path.GetFileName(disk) == dev || Directory.Exists(Path.Combine(disk, dev)))
+                        return File.ReadAllText(Path.Combine(disk, "removable")).Trim() == "1";
+            }
+            return false;
         }
 
         /// <summary>

@@ -210,8 +210,8 @@ namespace SELTEZA.Paineis
                 {
                     if (!_preprocessing)
                     {
-                        e.Graphics.DrawString(destino.ID, fontTituloDestino, Brushes.Black, _leftMargin + offsetX, y);
-                        e.Graphics.DrawString(destino.Descricao, fontTituloDestino, Brushes.Black, _leftMargin + 20 + offsetX, y);
+                        DrawString(e.Graphics, destino.ID, fontTituloDestino, Brushes.Black, _leftMargin + offsetX, y);
+                        DrawString(e.Graphics, destino.Descricao, fontTituloDestino, Brushes.Black, _leftMargin + 20 + offsetX, y);
                     }
                     y += 7;
                 }
@@ -243,13 +243,13 @@ namespace SELTEZA.Paineis
 
                         if (!_preprocessing)
                         {
-                            e.Graphics.DrawString(string.Format("({0},{1})", _i + 1, _p + 1), fontIdxIndicador, Brushes.Black, _leftMargin + offsetX, y + 1);
+                            DrawString(e.Graphics, string.Format("({0},{1})", _i + 1, _p + 1), fontIdxIndicador, Brushes.Black, _leftMargin + offsetX, y + 1);
                             if (pagina.Num.Text != "")
-                                e.Graphics.DrawString(pagina.Num.Text, fontNumerico, Brushes.Black, 10 + _leftMargin + offsetX, y);
+                                DrawString(e.Graphics, pagina.Num.Text, fontNumerico, Brushes.Black, 10 + _leftMargin + offsetX, y);
                             foreach (Mensagem m in pagina)
                             {
                                 if (m.Text != "")
-                                    e.Graphics.DrawString(m.Text, fontCampos, Brushes.Black, 10 + _leftMargin + offsetX, y + 5 * imgExtraYSize);
+                                    DrawString(e.Graphics, m.Text, fontCampos, Brushes.Black, 10 + _leftMargin + offsetX, y + 5 * imgExtraYSize);
                                 // This counts empty messages too, so an empty message leaves a
                                 // blank 5 mm gap for its slot.
                                 imgExtraYSize++;
@@ -257,16 +257,17 @@ namespace SELTEZA.Paineis
                             if (_printImages)
                             {
                                 panel.ProcessaParaImpressao(pagina);
-                                // The panel draws in document units (1/300 inch), so the origin is
-                                // moved using millimetres converted to document units, the unit is
-                                // switched, and both are undone afterwards so the later text still
-                                // uses millimetres.
-                                e.Graphics.TranslateTransform(MM2Doc(_leftMargin + sizePage / 2 + offsetX), MM2Doc(y + 2));
+                                // The panel draws in document units (1/300 inch), so the unit is
+                                // switched, the origin is moved using millimetres converted to
+                                // document units, and both are undone afterwards so the later text
+                                // still uses millimetres. The unit is switched first: libgdiplus
+                                // (Mono) fixes a translation in the unit in force when it is made.
                                 e.Graphics.PageUnit = GraphicsUnit.Document;
+                                e.Graphics.TranslateTransform(MM2Doc(_leftMargin + sizePage / 2 + offsetX), MM2Doc(y + 2));
                                 panel.DrawBackground(e.Graphics, Brushes.White);
                                 Size desenhoSize = panel.DrawBorder(e.Graphics);
-                                e.Graphics.PageUnit = GraphicsUnit.Millimeter;
                                 e.Graphics.TranslateTransform(-MM2Doc(_leftMargin + sizePage / 2 + offsetX), -MM2Doc(y + 2));
+                                e.Graphics.PageUnit = GraphicsUnit.Millimeter;
                                 desenhoHeight = Doc2mm(desenhoSize.Height + 5);
                             }
                         }
@@ -363,14 +364,14 @@ namespace SELTEZA.Paineis
                 // offset.
                 if (!_preprocessing && y == startTop)
                 {
-                    e.Graphics.DrawString(SettingsManager.getText("PRINT_HEADER_ID"), fontTituloDestinoSimple, Brushes.Black, _leftMargin + offsetX, _topMargin);
-                    e.Graphics.DrawString(SettingsManager.getText("PRINT_HEADER_DESCRIPTION"), fontTituloDestinoSimple, Brushes.Black, _leftMargin + offsetX + 15, _topMargin);
+                    DrawString(e.Graphics, SettingsManager.getText("PRINT_HEADER_ID"), fontTituloDestinoSimple, Brushes.Black, _leftMargin + offsetX, _topMargin);
+                    DrawString(e.Graphics, SettingsManager.getText("PRINT_HEADER_DESCRIPTION"), fontTituloDestinoSimple, Brushes.Black, _leftMargin + offsetX + 15, _topMargin);
                 }
                 Destino destino = Program.PROJECTO.grupoDestinos[_d];
                 if (!_preprocessing)
                 {
-                    e.Graphics.DrawString(destino.ID, fontDestino, Brushes.Black, _leftMargin + offsetX, y);
-                    e.Graphics.DrawString(destino.Descricao, fontDestino, Brushes.Black, _leftMargin + 15 + offsetX, y);
+                    DrawString(e.Graphics, destino.ID, fontDestino, Brushes.Black, _leftMargin + offsetX, y);
+                    DrawString(e.Graphics, destino.Descricao, fontDestino, Brushes.Black, _leftMargin + 15 + offsetX, y);
                 }
                 y += 5;
                 bool flagNewY = y > footerBoundry;
@@ -407,14 +408,39 @@ namespace SELTEZA.Paineis
         {
             string filename = _filename == null ? "" : Path.GetFileNameWithoutExtension(_filename);
             g.DrawLine(pretoFino, leftMargin, topMargin + heightMargin - 4, leftMargin + widthMargin, topMargin + heightMargin - 4);
-            g.DrawString("SELTEZA - Example Company", fontFooter, Brushes.Black, leftMargin, topMargin + heightMargin - 3);
-            SizeF size = g.MeasureString(filename, fontFooter);
-            g.DrawString(filename, fontFooter, Brushes.Black, leftMargin + (widthMargin - size.Width) / 2, topMargin + heightMargin - 3);
+            DrawString(g, "SELTEZA - Example Company", fontFooter, Brushes.Black, leftMargin, topMargin + heightMargin - 3);
+            SizeF size = MeasureString(filename, fontFooter);
+            DrawString(g, filename, fontFooter, Brushes.Black, leftMargin + (widthMargin - size.Width) / 2, topMargin + heightMargin - 3);
             // _totalpages is only set during a real print; it comes from the counting pass started
             // in BeginPrint.
             string pageNum = string.Format("{0}/{1}", _page, _totalpages);
-            size = g.MeasureString(pageNum, fontFooter);
-            g.DrawString(pageNum, fontFooter, Brushes.Black, leftMargin + widthMargin - size.Width, topMargin + heightMargin - 3);
+            size = MeasureString(pageNum, fontFooter);
+            DrawString(g, pageNum, fontFooter, Brushes.Black, leftMargin + widthMargin - size.Width, topMargin + heightMargin - 3);
+        }
+
+        /// <summary>
+        /// Draws the text with its top-left corner at (x, y) in page units. The origin is moved
+        /// by the world transform, which every host applies to text: libgdiplus (Mono) reads a
+        /// string's own origin in device units, whatever the page unit.
+        /// </summary>
+        private static void DrawString(Graphics g, string s, Font font, Brush brush, float x, float y)
+        {
+            System.Drawing.Drawing2D.GraphicsState state = g.Save();
+            g.TranslateTransform(x, y);
+            g.DrawString(s, font, brush, 0, 0);
+            g.Restore(state);
+        }
+
+        private static Graphics medida = Graphics.FromImage(new Bitmap(1, 1));
+
+        /// <summary>
+        /// The text's size in millimetres, measured in the pixels of a bitmap: libgdiplus (Mono)
+        /// measures in device units, whatever the page unit.
+        /// </summary>
+        private static SizeF MeasureString(string s, Font font)
+        {
+            SizeF size = medida.MeasureString(s, font);
+            return new SizeF(size.Width * 25.4f / medida.DpiX, size.Height * 25.4f / medida.DpiY);
         }
 
         private int Doc2mm(int x)
@@ -432,9 +458,16 @@ namespace SELTEZA.Paineis
         Point getPrinterBounds(Graphics g)
         {
             IntPtr hdc = g.GetHdc();
-            int x = GetDeviceCaps(hdc, PHYSICALOFFSETX);
-            int y = GetDeviceCaps(hdc, PHYSICALOFFSETY);
-            g.ReleaseHdc(hdc);
+            int x = 0, y = 0;
+            try
+            {
+                x = GetDeviceCaps(hdc, PHYSICALOFFSETX);
+                y = GetDeviceCaps(hdc, PHYSICALOFFSETY);
+            }
+            // Where the host has no GetDeviceCaps (Mono), the printable area starts at the corner.
+            catch (EntryPointNotFoundException) { }
+            catch (DllNotFoundException) { }
+            finally { g.ReleaseHdc(hdc); }
             // The device offsets are in device pixels; dividing by DPI and multiplying by 25.4
             // gives millimetres. For example, 100 px at 600 dpi becomes 4 mm.
             int x1 = (int)((x * (25.4)) / g.DpiX);

@@ -198,6 +198,52 @@ namespace Paineis.Tests
             Assert.False(Program.PROJECTO.UsesImage("1"));
         }
 
+        [Fact]
+        public void SimpleListIsCountedThenDrawnInMillimetres()
+        {
+            Program.PROJECTO = new Projecto();
+            Program.PROJECTO.configs.Add(new ConfigPainel(112, 16, DisplayTypes.Mono));
+            for (int i = 0; i < 160; i++)
+                Program.PROJECTO.grupoDestinos.Add(new Destino((100 + i).ToString(), "D" + i));
+            Impressao imp;
+            using (new System.Threading.Timer(_ => CloseDialogs(), null, 500, 500)) // Page Setup is cancelled
+                imp = new Impressao(Program.PROJECTO.grupoDestinos, true, null, false, false);
+            // The pages as the print document would ask for them: A4 at 100 dpi, 0.4 inch margins
+            // (189 x 276 mm inside them: 3 columns of 52 destinations a page).
+            Rectangle page = new Rectangle(0, 0, 827, 1169), margins = new Rectangle(40, 40, 747, 1089);
+            MethodInfo pagina = typeof(Impressao).GetMethod("printDoc_PrintPageSimple", BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo contando = typeof(Impressao).GetField("_preprocessing", BindingFlags.NonPublic | BindingFlags.Instance);
+            contando.SetValue(imp, true);
+            int paginas = 0;
+            System.Drawing.Printing.PrintPageEventArgs e;
+            do
+            {
+                e = new System.Drawing.Printing.PrintPageEventArgs(null, margins, page, null);
+                pagina.Invoke(imp, new object[] { null, e });
+                paginas++;
+            } while (e.HasMorePages);
+            Assert.Equal(2, paginas);
+            Assert.Equal(2, typeof(Impressao).GetField("_page", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(imp));
+
+            contando.SetValue(imp, false);
+            typeof(Impressao).GetField("_d", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(imp, 0);
+            using (Bitmap bmp = new Bitmap(827, 1169))
+            {
+                bmp.SetResolution(100, 100);
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    pagina.Invoke(imp, new object[] { null, new System.Drawing.Printing.PrintPageEventArgs(g, margins, page, null) });
+                }
+                // The 52nd destination of the first column stands 18 + 5 * 51 = 273 mm down, 10 mm in.
+                bool escrito = false;
+                for (int x = 35; x < 120; x++)
+                    for (int y = 1070; y < 1100; y++)
+                        escrito |= bmp.GetPixel(x, y).R < 128;
+                Assert.True(escrito);
+            }
+        }
+
         static byte[] Bloco(byte type, params byte[] data)
         {
             var b = new System.Collections.Generic.List<byte> { 0x0d, 0x0a, 0x3b, 0x3b, 0x82, (byte)(data.Length + 5), type, 0, 0, 0, 0 };
