@@ -23,7 +23,7 @@ namespace SELTEZA.Paineis
         /// reselect the list before the new destination is added.
         /// </summary>
         private bool disableRefresh = false;
-        /// <summary>The filter text the list was last rebuilt for.</summary>
+        /// <summary>The filter text filterTextBox_TextChanged last saw.</summary>
         private string filtro = "";
         private Grupo grupo;
 
