@@ -55,7 +55,7 @@ namespace SELTEZA.Fontes
             {
                 args = sr.ReadLine().Split(' ');
                 if (args[0] == "Min")
-                    EspacamentoMin = 1;
+                    EspacamentoMin = int.Parse(args[1]);
                 if (args[0] == "Max")
                     EspacamentoMax = int.Parse(args[1]);
             }

@@ -87,12 +87,13 @@ namespace SELTEZA.Grupos
         {
             object itm = this[from];
             SetOldValue();
+            bool semUndo = DisableUndo;
             DisableUndo = true;
             RemoveAt(from);
             if (to > from)
                 to--;
             Insert(to, itm);
-            DisableUndo = false;
+            DisableUndo = semUndo;
         }
         /// <summary>
         /// Snapshots the list before the change and registers this group as the undo entry.
@@ -138,6 +139,7 @@ namespace SELTEZA.Grupos
         }
         public override void Clear()
         {
+            foreach (IChangedNotification obj in this) obj.Changed -= OnChanged;
             base.Clear();
             OnChanged(new UpdateEventArgs(UpdateActions.ClearAll, 0, null));
         }
@@ -207,7 +209,9 @@ namespace SELTEZA.Grupos
                     object obj = this[t];
                     if (g[t] != this[t])
                     {
+                        ((IChangedNotification)this[t]).Changed -= OnChanged;
                         this[t] = g[t];
+                        ((IChangedNotification)this[t]).Changed += OnChanged;
                         OnChanged(new UpdateEventArgs(UpdateActions.Update, t, this[t]));
                     }
                 }

@@ -30,7 +30,7 @@ namespace SELTEZA.Grupos
             }
             Sort();
         }
-        void Add(bmpFont bmpfont)
+        public new void Add(bmpFont bmpfont)
         {
             bmpfont.grupo = this;
             base.Add(bmpfont);

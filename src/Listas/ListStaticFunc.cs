@@ -29,8 +29,8 @@ namespace SELTEZA.Listas
             return valor;
         }
         /// <summary>
-        /// A property is tried first and null becomes ""; otherwise a public field of that name is
-        /// read.
+        /// A property is tried first; otherwise a public field of that name is read. Null becomes ""
+        /// either way.
         /// </summary>
         public static string ValorPropriedadeObjecto(object obj, Type type, string nome)
         {
@@ -44,7 +44,7 @@ namespace SELTEZA.Listas
                     return obj2.ToString();
             }
             else
-                return type.GetField(nome).GetValue(obj).ToString();
+                return Convert.ToString(type.GetField(nome).GetValue(obj));
         }
     }
     

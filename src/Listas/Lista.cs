@@ -232,7 +232,7 @@ namespace SELTEZA.Listas
                     }
                     w += hdr.Width;
                 }
-                if (w < Width)
+                if (w < Width && Columns.Count > 0)
                 {
                     Columns[Columns.Count - 1].Width += Width - w - 30;
                 }

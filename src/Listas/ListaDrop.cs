@@ -37,13 +37,13 @@ namespace SELTEZA.Listas
             }
         }
         /// <summary>
-        /// Removes CallRefresh before adding it again so a repeated binding does not subscribe
-        /// twice.
+        /// Removes CallRefresh from the group bound before, so a repeated binding does not
+        /// subscribe twice and a new group's changes no longer come from the old one.
         /// </summary>
         public void SetBinding(Grupo grupoParcial, Type type, Grupo grupoTotal, params string[] campos)
         {
             GrupoTotal = grupoTotal;
-            grupoParcial.Changed -= CallRefresh;
+            if (GrupoParcial != null) GrupoParcial.Changed -= CallRefresh;
             GrupoParcial = grupoParcial;
             base.SetBinding(grupoParcial, type, campos);
             grupoParcial.Changed += CallRefresh;
@@ -123,7 +123,9 @@ namespace SELTEZA.Listas
             string[] str = e.Data.GetData(DataFormats.Text).ToString().Split(';');
             if (str.GetLength(0) < 2)
                 return;
-            int id = int.Parse(str[1]);
+            int id;
+            if (!int.TryParse(str[1], out id))
+                return;
             
             Point pt = PointToClient(new Point(e.X, e.Y));
             int idx = GetItemAt(pt.X, pt.Y) == null ? Items.Count : GetItemAt(pt.X, pt.Y).Index;

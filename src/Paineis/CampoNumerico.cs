@@ -81,6 +81,7 @@ namespace SELTEZA.Paineis {
             }
             else
             {
+                AlignLeft.Enabled = AlignRight.Enabled = true;
                 // A scrolling message shows neither alignment as checked.
                 AlignLeft.CheckState = (_msg.Scroll || _msg.Align != ContentAlignment.MiddleLeft) ? CheckState.Unchecked : CheckState.Checked;
                 AlignRight.CheckState = (_msg.Scroll || _msg.Align != ContentAlignment.MiddleRight) ? CheckState.Unchecked : CheckState.Checked;

@@ -89,10 +89,9 @@ namespace SELTEZA.Paineis
                         DisableTextChangedEvent = true;
                         int pos = Txt.SelectionStart;
 
-                        Txt.SelectAll();
-                        Txt.Cut();
+                        string rtf = Txt.Rtf;
                         Txt.RightToLeft = rtl;
-                        Txt.Paste();
+                        Txt.Rtf = rtf;
 
                         DisableTextChangedEvent = false;
                         Txt.SelectionStart = pos;
@@ -124,7 +123,11 @@ namespace SELTEZA.Paineis
         {
             AlignLeft.CheckState = AlignCenter.CheckState = AlignRight.CheckState = Rotate.CheckState = CheckState.Unchecked;
             Rotate.Text = "<<";
+            // Clearing the box's direction leaves the message's own direction as it is.
+            Txt.RightToLeftChanged -= Txt_RightToLeftChanged;
             Txt.RightToLeft = RightToLeft.No;
+            Txt.RightToLeftChanged += Txt_RightToLeftChanged;
+            Direction.Image = Properties.Resources.LTR;
         }
 
         internal void Txt_RightToLeftChanged(object sender, EventArgs e)

@@ -170,6 +170,7 @@ namespace SELTEZA.Paineis {
 
 			bool somebody_is_alive = false;
 
+			System.Threading.ThreadPriority prioridade = System.Threading.Thread.CurrentThread.Priority;
 			System.Threading.Thread.CurrentThread.Priority = System.Threading.ThreadPriority.Highest;
 
 			// The flag is inverted: the loop runs until no worker reports IsAlive. Each pass pumps
@@ -193,6 +194,7 @@ namespace SELTEZA.Paineis {
 				// therefore not joined, but the wait loop above has already seen it finish.
 				if (c > old.Count - 1 || old[c] != cfgs[c] || cfgs[c].FormatarAuto) THs[c].Join();
 			}
+			System.Threading.Thread.CurrentThread.Priority = prioridade;
 
 			Close();
 		}
@@ -221,9 +223,9 @@ namespace SELTEZA.Paineis {
 					if (cfgs[c].setSpeed != null)
 						p.Speed = (int)cfgs[c].setSpeed;
 				}
-				// Progress updates only every 10 destinations. Example: with 25 destinations it
-				// reaches 40, then 80, and never 100.
-				if (i % 10 == 0) {
+				// Progress updates every 10 destinations and at the last one. Example: with 25
+				// destinations it reaches 40, then 80, then 100.
+				if (i % 10 == 0 || i == Program.PROJECTO.grupoDestinos.Count) {
 					int progressValue = i * 100 / Program.PROJECTO.grupoDestinos.Count;
 					progress[c].value = progressValue;
 				}
@@ -276,6 +278,7 @@ namespace SELTEZA.Paineis {
 				cb.Bmp = eb.Bmp;
 				addImagem(Program.PROJECTO.AddNewImage(cb));
 			}
+			eb.Dispose();
 		}
 
 		internal void SetTab(int page) {

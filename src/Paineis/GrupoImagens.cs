@@ -39,7 +39,7 @@ namespace SELTEZA.Paineis
         public CustomBitmap(string file)
         {
             Description = Path.GetFileNameWithoutExtension(file);
-            FileStream fileStream = new FileStream(file, FileMode.Open);
+            FileStream fileStream = new FileStream(file, FileMode.Open, FileAccess.Read);
             int fileSize = (int)fileStream.Length;
 
             // File size is checked before decoding so oversized files are never loaded. Pixel
@@ -60,7 +60,10 @@ namespace SELTEZA.Paineis
                 _Bmp = new Bitmap(fileContent, false);
                
                 if (_Bmp.Width > Properties.Settings.Default.maxBitmapWidth || _Bmp.Height > Properties.Settings.Default.maxBitmapHeight)
+                {
+                    _Bmp.Dispose();
                     throw new Exception(SettingsManager.getText("IMAGE_TOO_BIG"));
+                }
             }
         }
 
@@ -84,7 +87,9 @@ namespace SELTEZA.Paineis
             try
             {
                 fileContent = new MemoryStream(Convert.FromBase64String(XMLdata.GetAttribute("Value")));
-                _Bmp = new Bitmap(fileContent, false);
+                // FromStream throws on data it cannot decode, also under Mono, whose Bitmap
+                // constructor returns an unusable bitmap instead.
+                _Bmp = (Bitmap)Image.FromStream(fileContent, false);
                 Description = XMLdata.GetAttribute("Description");
             }
             catch (Exception e) { return e; }
@@ -157,7 +162,7 @@ namespace SELTEZA.Paineis
                     count++;
                     CustomBitmap img = new CustomBitmap();
                     sucess &= proj.AddReport("Error creating bitmap", img.LoadFromXML(child, proj), count);
-                    if (child.HasAttribute("Key") && !ContainsKey(child.GetAttribute("Key")))
+                    if (img.Bmp != null && child.HasAttribute("Key") && !ContainsKey(child.GetAttribute("Key")))
                     {
                         Add(child.GetAttribute("Key"), img);
                     }

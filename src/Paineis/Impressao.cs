@@ -248,11 +248,9 @@ namespace SELTEZA.Paineis
                                 DrawString(e.Graphics, pagina.Num.Text, fontNumerico, Brushes.Black, 10 + _leftMargin + offsetX, y);
                             foreach (Mensagem m in pagina)
                             {
+                                // Only non-empty messages take a line, as in requiredSize.
                                 if (m.Text != "")
-                                    DrawString(e.Graphics, m.Text, fontCampos, Brushes.Black, 10 + _leftMargin + offsetX, y + 5 * imgExtraYSize);
-                                // This counts empty messages too, so an empty message leaves a
-                                // blank 5 mm gap for its slot.
-                                imgExtraYSize++;
+                                    DrawString(e.Graphics, m.Text, fontCampos, Brushes.Black, 10 + _leftMargin + offsetX, y + 5 * imgExtraYSize++);
                             }
                             if (_printImages)
                             {
@@ -271,6 +269,9 @@ namespace SELTEZA.Paineis
                                 desenhoHeight = Doc2mm(desenhoSize.Height + 5);
                             }
                         }
+                        // The counting pass reserves the same drawing height as the real one.
+                        else if (_printImages)
+                            desenhoHeight = Doc2mm(panel.DrawBorder(e.Graphics).Height + 5);
                         int required = 5 * requiredSize;
                         // The row advances by whichever is taller, the text or the drawing, so
                         // neither runs into the next entry.

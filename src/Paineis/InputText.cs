@@ -34,14 +34,15 @@ namespace SELTEZA.Paineis
 		private void Txt_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			// Escape and Enter are caught in the text box itself, so either key closes the dialog
-			// with the matching result. Handled keeps the key from reaching the box.
+			// with the matching result, Enter only while OK is enabled. Handled keeps the key from
+			// reaching the box.
 			if (e.KeyChar == '\x001b')
 			{
 				e.Handled = true;
 				this.DialogResult = DialogResult.Cancel;
 				this.Close();
 			}
-			if (e.KeyChar == '\r')
+			if (e.KeyChar == '\r' && this.OK.Enabled)
 			{
 				e.Handled = true;
 				this.DialogResult = DialogResult.OK;

@@ -105,6 +105,7 @@ namespace SELTEZA.Paineis
         /// </summary>
         private void ReconfigPaineis()
         {
+            foreach (ModuloPainel mp in this.mps) mp.Dispose();
             this.mps.Clear();
             TodosIndicadores.Controls.Clear();
             int top = 0;
@@ -457,9 +458,9 @@ namespace SELTEZA.Paineis
                 // An empty ID falls back to the running line count. The ID is always left-padded
                 // with zeros and cut to exactly 5 characters, so "12" becomes "00012".
                 d.ID = (tokens[0] != "" ? tokens[0] : count.ToString()).PadLeft(5, '0').Substring(0, 5);
-                // An empty description falls back to the fourth field. Either one is cut to 16
-                // characters before accents are removed.
-                d.Descricao = (tokens[1] != "" ? RemoveAccents(tokens[1].Length > 16 ? tokens[1].Substring(0, 16) : tokens[1]) : RemoveAccents(tokens[3].Length > 16 ? tokens[3].Substring(0, 16) : tokens[3]));
+                // An empty description falls back to the fourth field, when there is one. Either
+                // one is cut to 16 characters before accents are removed.
+                d.Descricao = (tokens[1] != "" || tokens.GetLength(0) < 4 ? RemoveAccents(tokens[1].Length > 16 ? tokens[1].Substring(0, 16) : tokens[1]) : RemoveAccents(tokens[3].Length > 16 ? tokens[3].Substring(0, 16) : tokens[3]));
                 // From the third field on, fields come in groups of four per indicator: a number
                 // and then three lines. Each group starts a new InfoIndicador.
                 for (int i = 2; i < tokens.GetLength(0); i++)
@@ -784,7 +785,7 @@ namespace SELTEZA.Paineis
             {
                 Settings.Default.LastPath = Path.GetDirectoryName(file);
                 Settings.Default.Save();
-                FileStream fs = new FileStream(file, FileMode.Open);
+                FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(fs);
                 if (reader.BaseStream.Length < 128)
                 {
@@ -863,7 +864,7 @@ namespace SELTEZA.Paineis
                 prj.PerformLoadingStep += new EventHandler(prj_PerformLoadingStep);
                 // Undo history is cleared and recording is switched off while the project is built
                 // from XML, so loading does not appear as user edits. Recording is turned back on
-                // only if LoadFromXML returns without an exception.
+                // afterwards, also when LoadFromXML throws.
                 UndoRedo.Clear();
                 UndoRedo.Activated = false;
                 prj.LoadFromXML(doc.DocumentElement, null);
@@ -872,6 +873,7 @@ namespace SELTEZA.Paineis
             catch (Exception ex)
             {
                 success = false;
+                UndoRedo.Activated = true;
                 MessageBox.Show(ex.Message);
             }
             FinishReading(prj, success, file);
@@ -984,15 +986,15 @@ namespace SELTEZA.Paineis
 
         private void newToolStripButton_Click(object sender, EventArgs e)
         {
-            newProject();
-            ShowConfigWindow();
+            if (newProject())
+                ShowConfigWindow();
         }
 
-        private void newProject()
+        private bool newProject()
         {
             if (checkForChanges())
             {
-                return;
+                return false;
             }
             Program.PROJECTO = new Projecto();
             Program.Changed = false;
@@ -1001,6 +1003,7 @@ namespace SELTEZA.Paineis
             listaDestinos.NewProject();
             Filename = null;
             UpdateTitlebar();
+            return true;
         }
 
         private void CarregaDestino(Destino d)

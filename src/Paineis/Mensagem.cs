@@ -137,7 +137,7 @@ namespace SELTEZA.Paineis
         }
         private string _TextNoFormat = "";
 
-        private static Dictionary<int, Font> fontCache = new Dictionary<int, Font>();
+        private static Dictionary<string, Font> fontCache = new Dictionary<string, Font>();
         int lastSelStart = -1;
         int lastSelLen = -1;
         /// <summary>
@@ -457,17 +457,20 @@ namespace SELTEZA.Paineis
                     // se isRGB não importam cores, apenas texto. 
                     string first = omsg[0].Text; omsg[0].Text = "";
                     bool bfirst = true;
+                    int fim = RTL ? omsg[0].End : omsg[0].Start;
                     foreach (MsgObject m in omsg)
                     {
+                        // The spaces removed by the split go back from the gap between this
+                        // object's place and the last one's, each with a colour.
+                        for (int s = RTL ? m.End : fim; s < (RTL ? fim : m.Start); s++) { omsg[0].Text += " "; MsgObjectColors.Add(m.corT); }
+                        fim = RTL ? m.Start : m.End;
                         if (bfirst )
                         {
                             omsg[0].Text += first;
                             bfirst = false;
                         }
                         else omsg[0].Text += m.Text;
-                        // One colour is added for every character. The spaces removed by the split
-                        // get no entry, so the index into the colour list drifts from the
-                        // character index after each space.
+                        // One colour is added for every character.
                         if (m.Text != null) for (int i2 = 0; i2 < m.Text.Length; i2++) MsgObjectColors.Add(m.corT);
 
                     }
@@ -578,9 +581,9 @@ namespace SELTEZA.Paineis
         {
             lock (fontCache)
             {
-                // The cache is keyed only by size, so the first family cached for a size is then
-                // returned for every message, whatever its family.
-                if (fontCache.ContainsKey(size)) return fontCache[size];
+                // The cache is keyed by family and size.
+                string key = _fonte.FontFamily.Name + "|" + size;
+                if (fontCache.ContainsKey(key)) return fontCache[key];
                 int actSize;
 
                 FontStyle style;
@@ -598,7 +601,7 @@ namespace SELTEZA.Paineis
                 actSize = (actSize < Settings.Default.minFontSize) ? Settings.Default.minFontSize : actSize;
                 Font f = new Font(_fonte.FontFamily, actSize, style, GraphicsUnit.Pixel);
 
-                fontCache.Add(size, f);
+                fontCache.Add(key, f);
                 return f;
             }
         }
@@ -614,26 +617,28 @@ namespace SELTEZA.Paineis
         }
 
         /// <summary>
-        /// This removes the last character and raises CortouTexto. It returns true only when the
-        /// event handler runs without throwing.
+        /// This removes the last character and raises CortouTexto. It returns true only when a
+        /// character was removed and the event handler, if any, runs without throwing.
         /// </summary>
         public bool EncolheCortandoTexto()
         {
-            ExRichTextBox rtb = new ExRichTextBox();
-            string original = rtb.Rtf = this.RTF;
-            if (rtb.Text.Length > 0)
+            using (ExRichTextBox rtb = new ExRichTextBox())
             {
-                rtb.Select(rtb.Text.Length - 1, 1);
-                rtb.SelectedRtf = "";
-            }
-            if (original != this.Text)
-            {
-                this.Text = rtb.Rtf;
-                try
+                rtb.Rtf = this.RTF;
+                if (rtb.Text.Length > 0)
                 {
-                    CortouTexto(this,new UpdateEventArgs( UpdateActions.Update,0, null)); return true;
+                    rtb.Select(rtb.Text.Length - 1, 1);
+                    rtb.SelectedRtf = "";
                 }
-                catch { }
+                if (rtb.Text != this.Text)
+                {
+                    this.Text = rtb.Rtf;
+                    try
+                    {
+                        OnCortouTexto(this,new UpdateEventArgs( UpdateActions.Update,0, null)); return true;
+                    }
+                    catch { }
+                }
             }
             return false;
         }
@@ -720,9 +725,10 @@ namespace SELTEZA.Paineis
             } while (cpyM.Tamanho > minim);
             // When nothing fits, the size falls to the floor, and true is returned only if that is
             // smaller than the current size.
+            bool menor = (cpyM.Tamanho < this.Tamanho);
             if (apply) this.Tamanho = minim;
           
-            return (cpyM.Tamanho < this.Tamanho);
+            return menor;
         }
         public bool trySize(int size)
         {
@@ -1147,7 +1153,6 @@ namespace SELTEZA.Paineis
 
         /// <summary>
         /// The current state is stored as redo and the previous undo state is loaded.
-        /// UndoValue.UndoValue must not be null, or the last line throws.
         /// </summary>
         void SELTEZA.IUndoRedo.ActionUndo()
         {
@@ -1156,12 +1161,12 @@ namespace SELTEZA.Paineis
             RedoValue = TMP;
             copy(UndoValue);
             UndoValue = UndoValue.UndoValue;
-            UndoValue.RedoValue = this;
+            if (UndoValue != null) UndoValue.RedoValue = this;
         }
 
         void SELTEZA.IUndoRedo.ActionRedo()
         {
-            copy(UndoValue);
+            copy(RedoValue);
         }
 
         /// <summary>

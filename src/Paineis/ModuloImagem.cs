@@ -100,9 +100,10 @@ namespace SELTEZA.Paineis
                 Match m;
                 foreach (Mensagem msg in Program.PROJECTO.All_Mensagens)
                 {
-                    // Matching restarts on the updated RTF after every replacement, because the
-                    // replacement shifts the positions of anything after it.
-                    m = rx.Match(msg.RTF);
+                    // The matches are taken from the RTF as it was and replaced in a copy, which is
+                    // set once, so a new picture group is never matched again.
+                    string rtf = msg.RTF;
+                    m = rx.Match(rtf);
                     while (m.Success)
                     {
                         string data = m.Value;
@@ -120,15 +121,18 @@ namespace SELTEZA.Paineis
                                 newString = rx2.Match(newString).Value;
                                 // Messages whose key no longer names an image have that picture
                                 // group removed.
-                                msg.Text = msg.RTF.Replace(data, newString);
+                                rtf = rtf.Replace(data, newString);
                             }
                             else
-                                msg.Text = msg.RTF.Replace(data, "");
+                                rtf = rtf.Replace(data, "");
                         }
-                        m = rx.Match(msg.RTF);
+                        m = m.NextMatch();
                     }
+                    if (rtf != msg.RTF) msg.Text = rtf;
                 }
+                rtb.Dispose();
             }
+            ebmp.Dispose();
         }
 
         private void Description_Leave(object sender, EventArgs e)

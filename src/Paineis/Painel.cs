@@ -28,6 +28,8 @@ namespace SELTEZA.Paineis
 		private int OffsetX = 1;
 		private Multimedia.Timer timerRodar = new Multimedia.Timer();
 		private Dictionary<int, Dictionary<int, List<Rectangle>>> cache = new Dictionary<int, Dictionary<int, List<Rectangle>>>();
+		// Held by the scroll tick, the painting and Processa around the lit dots, bmps and cache.
+		private readonly object trinco = new object();
 		private int last;
 		private IContainer components;
 		public System.Windows.Forms.Timer timerRepaint;
@@ -131,7 +133,7 @@ namespace SELTEZA.Paineis
 				brushes.Add(-1, new SolidBrush(Color.FromArgb(0xff, 0xbf, 0)));
 				brushes.Add(-2, new SolidBrush(Color.Cyan));
 			}
-			// Creates the LED array and dictionaries that Processa and Actualizar lock and clear.
+			// Creates the LED array and dictionaries that Processa and Actualizar fill.
 			// Config must already be set.
 			this.ResizePainel(1, 1, 4, 4, 4);
 			this.ResumeLayout(false);
@@ -139,9 +141,9 @@ namespace SELTEZA.Paineis
 
 		private void Actualizar()
 		{
-			lock (this.LedsAcesosR)
+			lock (this.trinco)
 			{
-				this.LedsAcesosR.Clear();
+				this.LedsAcesosR = new Dictionary<int, List<Rectangle>>();
 				// A FullWCR of zero means nothing scrolls, and this branch also keeps the modulo
 				// below from dividing by zero.
 				if ((this.bmps == null) || (this.bmps.FullWCR == 0))
@@ -150,8 +152,10 @@ namespace SELTEZA.Paineis
 				}
 				else
 				{
-					// Each offset's lit-dot map is built once and reused until Processa clears the
+					// The content repeats every FullWCR columns, so the offset wraps there and
+					// each offset's lit-dot map is built once and reused until Processa clears the
 					// cache for new content.
+					this.OffsetX %= this.bmps.FullWCR;
 					if (this.cache.ContainsKey(this.OffsetX))
 					{
 						this.LedsAcesosR = this.cache[this.OffsetX];
@@ -172,9 +176,8 @@ namespace SELTEZA.Paineis
 									// 16 rows, column 2 row 0 gives 2*16+15 = 47.
 									x = ((this.bmps.XCR + i) * this._Config.Linhas) + (this._Config.Linhas - 1) - (this.bmps.YCR + j);
 									// The modulo wraps the scrolling content so it repeats every
-									// FullWCR columns. Math.Abs keeps the index non-negative when
-									// a right-to-left offset passes FullWCR. The ushort cast keeps
-									// the key within the 0..65535 brush range.
+									// FullWCR columns. The ushort cast keeps the key within the
+									// 0..65535 brush range.
 									int key = (ushort)this.bmps.Rotativo[Math.Abs((int)(i + num)) % this.bmps.FullWCR, j];
 									if (((key != 0) && (x < this.LedsTodos.GetLength(0))) && ((this.bmps.YCR + j) < this._Config.Linhas))
 									{
@@ -219,7 +222,7 @@ namespace SELTEZA.Paineis
 
 		public void DrawLedsAcesos(Graphics g, Brush brush)
 		{
-			lock (this.LedsAcesosR)
+			lock (this.trinco)
 			{
 				if (((this.LedsAcesosR != null) && (this.LedsAcesosR.Count > 0)))
 				{
@@ -302,8 +305,11 @@ namespace SELTEZA.Paineis
 						this.timerRodar.Start();
 				}
 			}
-			this.bmps = PainelBuilder.getBitmaps(this.Config, this.PaineisV, modoImpressao);
-			this.cache.Clear();
+			lock (this.trinco)
+			{
+				this.bmps = PainelBuilder.getBitmaps(this.Config, this.PaineisV, modoImpressao);
+				this.cache.Clear();
+			}
 			this.LedsAcesosE.Clear();
 			int num = 0;
 			for (int i = 0; i < this.Config.Colunas; i++)
@@ -334,10 +340,13 @@ namespace SELTEZA.Paineis
 		{
 			int width = this._Config.Colunas * this.DotSpaceX;
 			int height = this._Config.Linhas * this.DotSpaceY;
+			if (this.backgroundBMP != null) this.backgroundBMP.Dispose();
 			this.backgroundBMP = new Bitmap(width, height);
-			Graphics gr = Graphics.FromImage((Image)this.backgroundBMP);
-			gr.Clear(Color.Black);
-			this.DrawBackground(gr, Brushes.Black);
+			using (Graphics gr = Graphics.FromImage((Image)this.backgroundBMP))
+			{
+				gr.Clear(Color.Black);
+				this.DrawBackground(gr, Brushes.Black);
+			}
 		}
 
 		public void ResizePainel(int Colunas, int Linhas)
@@ -398,6 +407,7 @@ namespace SELTEZA.Paineis
 			{
 				this.components.Dispose();
 			}
+			if (disposing) this.timerRodar.Stop();
 			base.Dispose(disposing);
 		}
 	}

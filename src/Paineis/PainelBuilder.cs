@@ -155,7 +155,7 @@ namespace SELTEZA.Paineis
                         c += (num.Align == ContentAlignment.MiddleLeft ? (num.MaxWidth - wNum) / 2 : -((num.MaxWidth - wNum) / 2));
                         comp.Add(new Layer(c, 0, wNum, config.Linhas, p.corT, p.corF, num, config.Linhas, config.Colunas, true));
                         wNum = num.MaxWidth;
-                        wTxt = wNum + 1;
+                        wTxt = num.Align == ContentAlignment.MiddleLeft ? wNum + 1 : 0;
                     }
                     else
                     {

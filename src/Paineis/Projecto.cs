@@ -189,9 +189,9 @@ namespace SELTEZA.Paineis
                 ie.idx = i;
                 l2x.Add(ie);
                 ie = new IdxEntry();
-                // PadRight pads short descriptions but does not cut long ones. ASCII turns other
-                // characters into '?'.
-                ie.str = id + d.Descricao.PadRight(16);
+                // PadRight pads short descriptions and Substring cuts long ones to the 16 bytes the
+                // offsets count. ASCII turns other characters into '?'.
+                ie.str = id + d.Descricao.PadRight(16).Substring(0, 16);
                 ie.idx = j;
                 // l2bmp must hold one block per destination in the same order as grupoDestinos.
                 j += l2bmp[i].Count;

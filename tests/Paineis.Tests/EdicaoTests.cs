@@ -84,5 +84,93 @@ namespace Paineis.Tests
                 Assert.Equal("200", ((Destino)cmb.SelectedItem).ID);
             }
         }
+
+        [Fact]
+        public void FieldButtonsFollowTheMessageWithoutChangingIt()
+        {
+            Program.PROJECTO = new Projecto();
+            Mensagem rgb = new InfoIndicador()[0].Num, num = new InfoIndicador()[0].Num;
+            rgb.Text = "12"; rgb.isRGB = true;
+            num.Text = "34";
+            using (CampoNumerico c = new CampoNumerico())
+            {
+                c.Msg = rgb;
+                c.ActualizarEstado(false);
+                c.Msg = num;
+                c.ActualizarEstado();
+                Assert.True(((ToolStripButton)Campo(c, "AlignLeft")).Enabled);
+            }
+            Mensagem rtl = new InfoIndicador()[0][0];
+            rtl.Text = "Porto";
+            rtl.RTL = true;
+            using (CampoTexto t = new CampoTexto())
+            {
+                Clipboard.SetText("copied");
+                t.Msg = rtl;
+                t.ActualizarEstado(false);
+                Assert.Equal(RightToLeft.Yes, t.Txt.RightToLeft);
+                Assert.Equal("copied", Clipboard.GetText());
+                rtl.Text = "";
+                t.ActualizarEstado();
+                Assert.True(rtl.RTL);
+            }
+        }
+
+        [Fact]
+        public void ScrollingRightToLeftWrapsEveryFullWidth()
+        {
+            Program.PROJECTO = new Projecto();
+            ConfigPainel cfg = new ConfigPainel(32, 8, DisplayTypes.Mono);
+            Pagina pg = new InfoIndicador()[0];
+            pg[0].Text = "LISBOA ORIENTE 12";
+            pg[0].Scroll = true;
+            pg[0].RTL = true;
+            using (Painel p = new Painel())
+            {
+                p.Config = cfg;
+                p.ResizePainel(32, 8);
+                p.Pag = pg;
+                ((Multimedia.Timer)Campo(p, "timerRodar")).Stop();
+                int largura = ((BitMaps)Campo(p, "bmps")).FullWCR;
+                Assert.True(largura > 32);
+                FieldInfo offset = typeof(Painel).GetField("OffsetX", Privado);
+                MethodInfo actualizar = typeof(Painel).GetMethod("Actualizar", Privado);
+                var quadros = new System.Collections.Generic.List<string>();
+                for (int k = 0; k < 2 * largura; k++)
+                {
+                    offset.SetValue(p, k);
+                    actualizar.Invoke(p, null);
+                    var pontos = new System.Collections.Generic.List<string>();
+                    foreach (var l in p.LedsAcesosR.Values) foreach (var r in l) pontos.Add(r.X + "," + r.Y);
+                    pontos.Sort();
+                    quadros.Add(string.Join(" ", pontos));
+                }
+                for (int k = 0; k < largura; k++) Assert.Equal(quadros[k], quadros[k + largura]);
+                Assert.NotEqual(quadros[1], quadros[2]);
+                Assert.True(((System.Collections.IDictionary)Campo(p, "cache")).Count <= largura);
+            }
+        }
+
+        [Fact]
+        public void MessageCutsFontsAndMergedTextFollowItsOwnText()
+        {
+            Program.PROJECTO = new Projecto();
+            Pagina pg = new InfoIndicador()[0];
+            pg[0].Text = "AB";
+            Assert.True(pg[0].EncolheCortandoTexto());
+            Assert.Equal("A", pg[0].Text);
+            pg[1].Text = "";
+            Assert.False(pg[1].EncolheCortandoTexto());
+            foreach (string familia in new[] { "DejaVu Sans", "DejaVu Serif" })
+            {
+                pg[2].Text = "\u05E9\u05DC\u05D5\u05DD";
+                pg[2].Fonte = new System.Drawing.Font(familia, 8);
+                pg[2].Tamanho = 21;
+                Assert.Equal(familia, pg[2].FontFamily.Name);
+            }
+            Mensagem solta = (Mensagem)pg[0].Clone();
+            solta.Text = "LISBOA ORIENTE";
+            Assert.Equal("LISBOA ORIENTE", solta.MsgObjects[0].Text);
+        }
     }
 }

@@ -15,6 +15,7 @@ namespace Paineis.Tests
     {
         public string Nome { get; set; }
         public int Valor;
+        public string Nota;
         public Item(string nome) { Nome = nome; }
         public event ChangedEventHandler Changed;
         public void OnChanged(object sender, UpdateEventArgs e) { if (Changed != null) Changed(sender, e); }
@@ -109,6 +110,7 @@ namespace Paineis.Tests
             Assert.Equal("4", ListStaticFunc.ValorCampo(0, it, typeof(Item), "Valor"));
             it.Nome = null;
             Assert.Equal("", ListStaticFunc.ValorCampo(0, it, typeof(Item), "Nome"));
+            Assert.Equal("", ListStaticFunc.ValorCampo(0, it, typeof(Item), "Nota"));
         }
 
         [Fact]
@@ -167,7 +169,15 @@ namespace Paineis.Tests
                 g.Add(new Item("eta"));
                 Assert.Equal(new[] { "zeta", "eta" }, new[] { l.Items[0].Text, l.Items[1].Text });
                 Assert.Equal(2, l.Items.Count);
+                Grupo outro = new Grupo();
+                l.SetBinding(outro, typeof(Item), new Grupo(), "Nome");
+                Assert.Null(typeof(Grupo).GetField("_Changed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(g));
+                var texto = new DragEventArgs(new DataObject(DataFormats.Text, "x;abc"), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move);
+                typeof(ListaDrop).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { typeof(object), typeof(DragEventArgs) }, null).Invoke(l, new object[] { l, texto });
+                Assert.Empty(outro);
             }
+            using (var l = new Lista { AutoSizeColumnsAutomatically = true })
+                l.SetBinding(g, typeof(Item), "Nome"); // no columns yet
         }
 
         internal static object[] ItemsOf(ComboBox d)

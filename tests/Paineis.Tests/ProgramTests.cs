@@ -48,6 +48,8 @@ namespace Paineis.Tests
             Assert.Equal(0, f.getStringSize("", 2).Width);
             foreach (char c in "AZaz09 ~\u00C7\u00DC") Assert.True(f.ContainsKey(c), c.ToString());
             Assert.False(f.ContainsKey('\n'));
+            string texto = SELTEZA.Paineis.asmFonts.fnt_00_05x05;
+            Assert.Equal(2, new SELTEZA.Fontes.bmpFont(texto.Replace("Min 1", "Min 2")).EspacamentoMin);
         }
     }
 
@@ -140,12 +142,12 @@ namespace Paineis.Tests
         {
             Program.PROJECTO = new Projecto();
             string file = Path.Combine(Path.GetTempPath(), "paineis-test.csv");
-            File.WriteAllLines(file, new[] { "c;comment", "12;LISBOA ORIENTE DIRECTO;12;LISBOA;ORIENTE;;5;LX;;", ";;9;;;", "x" });
+            File.WriteAllLines(file, new[] { "c;comment", "12;LISBOA ORIENTE DIRECTO;12;LISBOA;ORIENTE;;5;LX;;", ";;9;;;", "x", "99;" });
             MainForm f = NewMainForm();
             try { Assert.Equal(true, Call(f, "ImportCSVFile", file)); }
             finally { f.Dispose(); }
             Projecto prj = Program.PROJECTO;
-            Assert.Equal(2, prj.grupoDestinos.Count);
+            Assert.Equal(3, prj.grupoDestinos.Count);
             Destino d = prj.grupoDestinos[0];
             Assert.Equal("00002", d.ID); // an empty ID takes the line count
             Destino lx = prj.grupoDestinos[1];
@@ -155,6 +157,7 @@ namespace Paineis.Tests
             Assert.Equal("12", lx[0][0].Num.Text);
             Assert.Equal("ORIENTE", lx[0][0][1].Text);
             Assert.Equal("LX", lx[1][0][0].Text);
+            Assert.Equal("", prj.grupoDestinos[2].Descricao); // no fourth field to fall back on
         }
 
         [Fact]
@@ -242,6 +245,78 @@ namespace Paineis.Tests
                         escrito |= bmp.GetPixel(x, y).R < 128;
                 Assert.True(escrito);
             }
+        }
+
+        [Fact]
+        public void FullListWithDrawingsIsCountedAsItIsPrinted()
+        {
+            Program.PROJECTO = new Projecto();
+            Program.PROJECTO.configs.Add(new ConfigPainel(112, 32, DisplayTypes.Mono));
+            for (int i = 0; i < 40; i++)
+            {
+                Destino d = new Destino((100 + i).ToString(), "D" + i);
+                InfoIndicador ii = new InfoIndicador();
+                ii[0][0].Text = "L" + i;
+                d.Add(ii);
+                Program.PROJECTO.grupoDestinos.Add(d);
+            }
+            Impressao imp;
+            using (new System.Threading.Timer(_ => CloseDialogs(), null, 500, 500)) // Page Setup is cancelled
+                imp = new Impressao(Program.PROJECTO.grupoDestinos, true, null, true, true);
+            Rectangle page = new Rectangle(0, 0, 827, 1169), margins = new Rectangle(40, 40, 747, 1089);
+            MethodInfo pagina = typeof(Impressao).GetMethod("printDoc_PrintPageFull", BindingFlags.NonPublic | BindingFlags.Instance);
+            int[] paginas = new int[2];
+            using (Bitmap bmp = new Bitmap(827, 1169))
+            using (Graphics g = Graphics.FromImage(bmp))
+                for (int passo = 0; passo < 2; passo++)
+                {
+                    foreach (string f in new[] { "_d", "_i", "_p", "_page" })
+                        typeof(Impressao).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(imp, 0);
+                    typeof(Impressao).GetField("_preprocessing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(imp, passo == 0);
+                    System.Drawing.Printing.PrintPageEventArgs e;
+                    do
+                    {
+                        e = new System.Drawing.Printing.PrintPageEventArgs(g, margins, page, null);
+                        pagina.Invoke(imp, new object[] { null, e });
+                        paginas[passo]++;
+                    } while (e.HasMorePages);
+                }
+            Assert.True(paginas[1] > 1);
+            Assert.Equal(paginas[1], paginas[0]);
+        }
+
+        [Fact]
+        public void ImageThatDoesNotDecodeIsLeftOut()
+        {
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml("<Images><Image Key=\"5\" Value=\"AAAA\" Description=\"x\" /><Image Key=\"7\" Value=\"" +
+                Convert.ToBase64String(File.ReadAllBytes(Png(7, 7))) + "\" Description=\"y\" /></Images>");
+            Projecto prj = new Projecto();
+            GrupoImagens g = new GrupoImagens();
+            Assert.NotNull(g.LoadFromXML(doc.DocumentElement, prj));
+            Assert.Equal(new[] { "7" }, g.Keys.ToArray());
+        }
+
+        static string Png(int w, int h)
+        {
+            string f = Path.Combine(Path.GetTempPath(), "paineis-test.png");
+            using (Bitmap b = new Bitmap(w, h)) b.Save(f, System.Drawing.Imaging.ImageFormat.Png);
+            return f;
+        }
+
+        [Fact]
+        public void HybridNumberOnTheRightLeavesTheTextAtColumnZero()
+        {
+            Program.PROJECTO = new Projecto();
+            ConfigPainel cfg = new ConfigPainel(112, 16, DisplayTypes.Hibrid);
+            Pagina pg = new InfoIndicador()[0];
+            pg.ModoAuto = false; // classic style: auto mode puts the number on the left
+            pg.Num.Text = "12";
+            pg.Num.Align = ContentAlignment.MiddleRight;
+            pg[0].Text = "LISBOA";
+            var camadas = PainelBuilder.ProcessPagina(cfg, pg);
+            Assert.True(camadas.Find(l => l.IsRGB).Area.X >= 112 - 32);
+            Assert.Equal(0, pg[0].LayerOffset.X);
         }
 
         static byte[] Bloco(byte type, params byte[] data)

@@ -470,7 +470,7 @@ namespace SELTEZA.Paineis.UI
                 {
                     tmp.Select(i, 1);
                     Font tmpFont = tmp.SelectionFont;
-                    tmp.SelectionFont = new Font(tmpFont.FontFamily, DefaultTextFont.Size, DefaultTextFont.Style);
+                    using (Font f = new Font(tmpFont.FontFamily, DefaultTextFont.Size, DefaultTextFont.Style)) tmp.SelectionFont = f;
                 }
                 tmp.SelectAll();
                 tmp.SelectionCharOffset = 0;
@@ -534,10 +534,10 @@ namespace SELTEZA.Paineis.UI
             InitializeComponent();
             ((IMultiIdioma)this).SetLanguage();
             
-            // The height box allows 1 to 32, so taller bitmaps are clamped to 32. Assigning a
-            // value above Maximum would throw.
+            // The height box allows 1 to 32, so taller bitmaps are clamped to 32, and the width
+            // to its box's Maximum. Assigning a value above Maximum would throw.
             UD_Height.Value = bmp.Height > 32 ? 32 : bmp.Height;
-            UD_Width.Value = bmp.Width;
+            UD_Width.Value = bmp.Width > UD_Width.Maximum ? UD_Width.Maximum : bmp.Width;
             cd.FullOpen = true;
             // Subscribed before Bmp is assigned, so any Changed raised by that assignment already
             // updates the preview.
@@ -547,7 +547,9 @@ namespace SELTEZA.Paineis.UI
         }
         void bmpEditor_Changed(object sender, EventArgs e)
         {
+            Image antes = this.preview.Image;
             this.preview.Image = previewBMP(this.bmpEditor.Bmp);
+            if (antes != null) antes.Dispose();
         }
         Bitmap previewBMP(Bitmap bmp)
         {
