@@ -481,6 +481,8 @@ namespace SELTEZA.Paineis
         private void Duration_TextChanged(object sender, EventArgs e)
         {
             Int32 d;
+            // With no page the box only shows its last value again.
+            if (Pag == null) return;
             if (Int32.TryParse(Duration.Text, out d))
             {
                 // Pagina may clamp or reject the value; if it stored something else the box is
@@ -575,6 +577,8 @@ namespace SELTEZA.Paineis
         private void Speed_TextChanged(object sender, EventArgs e)
         {
             Int32 s;
+            // With no page the box only shows its last value again.
+            if (Pag == null) return;
             // Non-numeric speed text leaves the page speed unchanged but still refreshes the
             // preview.
             if (Int32.TryParse(Speed.Text, out s))

@@ -42,12 +42,14 @@ namespace Paineis.Tests
                 ((UpDownToolStrip)Campo(m, "Speed")).Text = "12";
                 Assert.Equal(12, info[0].Speed);
                 Assert.Equal(41, duration.GetPreferredSize(System.Drawing.Size.Empty).Width);
+                m.LoadInfo(null);
             }
         }
 
         [Fact]
         public void FieldTextStaysAsTypedThroughFocusChanges()
         {
+            Program.PROJECTO = new Projecto();
             Mensagem msg = new Mensagem();
             msg.Text = "Porto";
             using (CampoTexto c = new CampoTexto())
