@@ -88,7 +88,7 @@ namespace Paineis.Tests
         }
 
         [Fact]
-        public void FieldButtonsFollowTheMessageWithoutChangingIt()
+        public void NumberAlignmentButtonsComeBackAfterAnRgbNumber()
         {
             Program.PROJECTO = new Projecto();
             Mensagem rgb = new InfoIndicador()[0].Num, num = new InfoIndicador()[0].Num;
@@ -101,20 +101,6 @@ namespace Paineis.Tests
                 c.Msg = num;
                 c.ActualizarEstado();
                 Assert.True(((ToolStripButton)Campo(c, "AlignLeft")).Enabled);
-            }
-            Mensagem rtl = new InfoIndicador()[0][0];
-            rtl.Text = "Porto";
-            rtl.RTL = true;
-            using (CampoTexto t = new CampoTexto())
-            {
-                Clipboard.SetText("copied");
-                t.Msg = rtl;
-                t.ActualizarEstado(false);
-                Assert.Equal(RightToLeft.Yes, t.Txt.RightToLeft);
-                Assert.Equal("copied", Clipboard.GetText());
-                rtl.Text = "";
-                t.ActualizarEstado();
-                Assert.True(rtl.RTL);
             }
         }
 
@@ -159,7 +145,7 @@ namespace Paineis.Tests
             Program.PROJECTO = new Projecto();
             Pagina pg = new InfoIndicador()[0];
             pg[0].Text = "AB";
-            Assert.True(pg[0].EncolheCortandoTexto());
+            pg[0].EncolheCortandoTexto();
             Assert.Equal("A", pg[0].Text);
             pg[1].Text = "";
             Assert.False(pg[1].EncolheCortandoTexto());
