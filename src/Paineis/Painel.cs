@@ -143,11 +143,11 @@ namespace SELTEZA.Paineis
 		{
 			lock (this.trinco)
 			{
-				this.LedsAcesosR = new Dictionary<int, List<Rectangle>>();
 				// A FullWCR of zero means nothing scrolls, and this branch also keeps the modulo
 				// below from dividing by zero.
 				if ((this.bmps == null) || (this.bmps.FullWCR == 0))
 				{
+					this.LedsAcesosR = new Dictionary<int, List<Rectangle>>();
 					base.Invalidate();
 				}
 				else

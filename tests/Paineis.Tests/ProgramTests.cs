@@ -201,6 +201,22 @@ namespace Paineis.Tests
             Assert.False(Program.PROJECTO.UsesImage("1"));
         }
 
+        // A page as the print document would ask for it: A4 at 100 dpi, 0.4 inch margins
+        // (189 x 276 mm inside them: 3 columns of 52 destinations a page in the simple list).
+        static bool Pagina(Impressao imp, string handler, Graphics g)
+        {
+            var e = new System.Drawing.Printing.PrintPageEventArgs(g, new Rectangle(40, 40, 747, 1089), new Rectangle(0, 0, 827, 1169), null);
+            typeof(Impressao).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(imp, new object[] { null, e });
+            return e.HasMorePages;
+        }
+
+        static int Paginas(Impressao imp, string handler, Graphics g)
+        {
+            int n = 1;
+            while (Pagina(imp, handler, g)) n++;
+            return n;
+        }
+
         [Fact]
         public void SimpleListIsCountedThenDrawnInMillimetres()
         {
@@ -211,21 +227,9 @@ namespace Paineis.Tests
             Impressao imp;
             using (new System.Threading.Timer(_ => CloseDialogs(), null, 500, 500)) // Page Setup is cancelled
                 imp = new Impressao(Program.PROJECTO.grupoDestinos, true, null, false, false);
-            // The pages as the print document would ask for them: A4 at 100 dpi, 0.4 inch margins
-            // (189 x 276 mm inside them: 3 columns of 52 destinations a page).
-            Rectangle page = new Rectangle(0, 0, 827, 1169), margins = new Rectangle(40, 40, 747, 1089);
-            MethodInfo pagina = typeof(Impressao).GetMethod("printDoc_PrintPageSimple", BindingFlags.NonPublic | BindingFlags.Instance);
             FieldInfo contando = typeof(Impressao).GetField("_preprocessing", BindingFlags.NonPublic | BindingFlags.Instance);
             contando.SetValue(imp, true);
-            int paginas = 0;
-            System.Drawing.Printing.PrintPageEventArgs e;
-            do
-            {
-                e = new System.Drawing.Printing.PrintPageEventArgs(null, margins, page, null);
-                pagina.Invoke(imp, new object[] { null, e });
-                paginas++;
-            } while (e.HasMorePages);
-            Assert.Equal(2, paginas);
+            Assert.Equal(2, Paginas(imp, "printDoc_PrintPageSimple", null));
             Assert.Equal(2, typeof(Impressao).GetField("_page", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(imp));
 
             contando.SetValue(imp, false);
@@ -236,7 +240,7 @@ namespace Paineis.Tests
                 using (Graphics g = Graphics.FromImage(bmp))
                 {
                     g.Clear(Color.White);
-                    pagina.Invoke(imp, new object[] { null, new System.Drawing.Printing.PrintPageEventArgs(g, margins, page, null) });
+                    Pagina(imp, "printDoc_PrintPageSimple", g);
                 }
                 // The 52nd destination of the first column stands 18 + 5 * 51 = 273 mm down, 10 mm in.
                 bool escrito = false;
@@ -263,8 +267,6 @@ namespace Paineis.Tests
             Impressao imp;
             using (new System.Threading.Timer(_ => CloseDialogs(), null, 500, 500)) // Page Setup is cancelled
                 imp = new Impressao(Program.PROJECTO.grupoDestinos, true, null, true, true);
-            Rectangle page = new Rectangle(0, 0, 827, 1169), margins = new Rectangle(40, 40, 747, 1089);
-            MethodInfo pagina = typeof(Impressao).GetMethod("printDoc_PrintPageFull", BindingFlags.NonPublic | BindingFlags.Instance);
             int[] paginas = new int[2];
             using (Bitmap bmp = new Bitmap(827, 1169))
             using (Graphics g = Graphics.FromImage(bmp))
@@ -273,13 +275,7 @@ namespace Paineis.Tests
                     foreach (string f in new[] { "_d", "_i", "_p", "_page" })
                         typeof(Impressao).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(imp, 0);
                     typeof(Impressao).GetField("_preprocessing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(imp, passo == 0);
-                    System.Drawing.Printing.PrintPageEventArgs e;
-                    do
-                    {
-                        e = new System.Drawing.Printing.PrintPageEventArgs(g, margins, page, null);
-                        pagina.Invoke(imp, new object[] { null, e });
-                        paginas[passo]++;
-                    } while (e.HasMorePages);
+                    paginas[passo] = Paginas(imp, "printDoc_PrintPageFull", g);
                 }
             Assert.True(paginas[1] > 1);
             Assert.Equal(paginas[1], paginas[0]);
@@ -290,18 +286,21 @@ namespace Paineis.Tests
         {
             var doc = new System.Xml.XmlDocument();
             doc.LoadXml("<Images><Image Key=\"5\" Value=\"AAAA\" Description=\"x\" /><Image Key=\"7\" Value=\"" +
-                Convert.ToBase64String(File.ReadAllBytes(Png(7, 7))) + "\" Description=\"y\" /></Images>");
+                Convert.ToBase64String(Png(7, 7)) + "\" Description=\"y\" /></Images>");
             Projecto prj = new Projecto();
             GrupoImagens g = new GrupoImagens();
             Assert.NotNull(g.LoadFromXML(doc.DocumentElement, prj));
             Assert.Equal(new[] { "7" }, g.Keys.ToArray());
         }
 
-        static string Png(int w, int h)
+        static byte[] Png(int w, int h)
         {
-            string f = Path.Combine(Path.GetTempPath(), "paineis-test.png");
-            using (Bitmap b = new Bitmap(w, h)) b.Save(f, System.Drawing.Imaging.ImageFormat.Png);
-            return f;
+            using (MemoryStream m = new MemoryStream())
+            using (Bitmap b = new Bitmap(w, h))
+            {
+                b.Save(m, System.Drawing.Imaging.ImageFormat.Png);
+                return m.ToArray();
+            }
         }
 
         [Fact]
