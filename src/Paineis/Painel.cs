@@ -125,10 +125,10 @@ namespace SELTEZA.Paineis
 				// The table is static and built once for all instances.
 				for (int i = 0; i <= 0xffff; i++)
 				{
-					int num2 = (i >> 11) & 0x1f;
-					int num3 = (i >> 5) & 0x3f;
-					int num4 = i & 0x1f;
-					brushes.Add(i, new SolidBrush(Color.FromArgb(num2 << 3, num3 << 2, num4 << 3)));
+					int red = (i >> 11) & 0x1f;
+					int green = (i >> 5) & 0x3f;
+					int blue = i & 0x1f;
+					brushes.Add(i, new SolidBrush(Color.FromArgb(red << 3, green << 2, blue << 3)));
 				}
 				brushes.Add(-1, new SolidBrush(Color.FromArgb(0xff, 0xbf, 0)));
 				brushes.Add(-2, new SolidBrush(Color.Cyan));
@@ -165,7 +165,7 @@ namespace SELTEZA.Paineis
 						this.LedsAcesosR = new Dictionary<int, List<Rectangle>>();
 						lock (this.LedsAcesosR)
 						{
-							int num = this.bmps.RTL ? (this.bmps.FullWCR - this.OffsetX) : this.OffsetX;
+							int start = this.bmps.RTL ? (this.bmps.FullWCR - this.OffsetX) : this.OffsetX;
 							int x = 0;
 							for (int i = 0; ((this.bmps.XCR + i) < this._Config.Colunas) && (i < this.bmps.WCR); i++)
 							{
@@ -178,7 +178,7 @@ namespace SELTEZA.Paineis
 									// The modulo wraps the scrolling content so it repeats every
 									// FullWCR columns. The ushort cast keeps the key within the
 									// 0..65535 brush range.
-									int key = (ushort)this.bmps.Rotativo[Math.Abs((int)(i + num)) % this.bmps.FullWCR, j];
+									int key = (ushort)this.bmps.Rotativo[Math.Abs(i + start) % this.bmps.FullWCR, j];
 									if (((key != 0) && (x < this.LedsTodos.GetLength(0))) && ((this.bmps.YCR + j) < this._Config.Linhas))
 									{
 										if (!this.LedsAcesosR.ContainsKey(key))
@@ -205,9 +205,9 @@ namespace SELTEZA.Paineis
 			}
 			if (((this.LedsAcesosE != null) && (this.LedsAcesosE.Count > 0)))
 			{
-				foreach (int num in this.LedsAcesosE.Keys)
+				foreach (int key in this.LedsAcesosE.Keys)
 				{
-					gr.FillRectangles(brushes[num], this.LedsAcesosE[num].ToArray());
+					gr.FillRectangles(brushes[key], this.LedsAcesosE[key].ToArray());
 				}
 			}
 		}
@@ -226,11 +226,10 @@ namespace SELTEZA.Paineis
 			{
 				if (((this.LedsAcesosR != null) && (this.LedsAcesosR.Count > 0)))
 				{
-					foreach (int num in this.LedsAcesosR.Keys)
+					foreach (int key in this.LedsAcesosR.Keys)
 					{
-						ushort index = (ushort)num;
 						// Scrolling dots are always drawn amber, whatever their colour key.
-						g.FillRectangles(this.ambar, this.LedsAcesosR[index].ToArray());
+						g.FillRectangles(this.ambar, this.LedsAcesosR[key].ToArray());
 					}
 				}
 			}
@@ -239,7 +238,7 @@ namespace SELTEZA.Paineis
 		public void Draw(Graphics g, Rectangle r, GraphicsUnit gu)
 		{
 			g.PageUnit = gu;
-			g.DrawImageUnscaled((Image)this.backgroundBMP, 0, 0);
+			g.DrawImageUnscaled(this.backgroundBMP, 0, 0);
 			this.DrawLedsAcesos(g, this.ambar);
 		}
 
@@ -269,10 +268,10 @@ namespace SELTEZA.Paineis
 			this.toolStripComboBox1.Size = new Size(121, 21);
 			this.toolStripComboBox1.Text = "Teste1";
 			this.teste1ToolStripMenuItem.Name = "teste1ToolStripMenuItem";
-			this.teste1ToolStripMenuItem.Size = new Size(0xb5, 0x16);
+			this.teste1ToolStripMenuItem.Size = new Size(181, 22);
 			this.teste1ToolStripMenuItem.Text = "Teste1";
 			this.teste2ToolStripMenuItem.Name = "teste2ToolStripMenuItem";
-			this.teste2ToolStripMenuItem.Size = new Size(0xb5, 0x16);
+			this.teste2ToolStripMenuItem.Size = new Size(181, 22);
 			this.teste2ToolStripMenuItem.Text = "Teste2";
 			this.BackColor = Color.Black;
 			this.ContextMenuStrip = this.contextMenuStrip1;
@@ -311,7 +310,7 @@ namespace SELTEZA.Paineis
 				this.cache.Clear();
 			}
 			this.LedsAcesosE.Clear();
-			int num = 0;
+			int led = 0;
 			for (int i = 0; i < this.Config.Colunas; i++)
 			{
 				for (int j = this.Config.Linhas - 1; j >= 0; j--)
@@ -329,9 +328,9 @@ namespace SELTEZA.Paineis
 						{
 							this.LedsAcesosE.Add(key, new List<Rectangle>());
 						}
-						this.LedsAcesosE[key].Add(this.LedsTodos[num]);
+						this.LedsAcesosE[key].Add(this.LedsTodos[led]);
 					}
-					num++;
+					led++;
 				}
 			}
 		}
@@ -342,7 +341,7 @@ namespace SELTEZA.Paineis
 			int height = this._Config.Linhas * this.DotSpaceY;
 			if (this.backgroundBMP != null) this.backgroundBMP.Dispose();
 			this.backgroundBMP = new Bitmap(width, height);
-			using (Graphics gr = Graphics.FromImage((Image)this.backgroundBMP))
+			using (Graphics gr = Graphics.FromImage(this.backgroundBMP))
 			{
 				gr.Clear(Color.Black);
 				this.DrawBackground(gr, Brushes.Black);
@@ -364,33 +363,33 @@ namespace SELTEZA.Paineis
 			this.LedsTodos = new Rectangle[(Colunas * Linhas)];
 			this.LedsAcesosE = new Dictionary<int, List<Rectangle>>();
 			this.LedsAcesosR = new Dictionary<int, List<Rectangle>>();
-			int num = 0;
+			int led = 0;
 			for (int i = 0; i < Colunas; i++)
 			{
 				for (int j = Linhas - 1; j >= 0; j--)
 				{
-					this.LedsTodos[num] = this.getRect(i, j);
-					num++;
+					this.LedsTodos[led] = this.getRect(i, j);
+					led++;
 				}
 			}
-			int num4 = Colunas * DotSpaceX;
-			int num5 = Linhas * DotSpaceY;
+			int width = Colunas * DotSpaceX;
+			int height = Linhas * DotSpaceY;
 			// DotSize is added so that the last dot fits inside the control.
-			this.Width = num4 + DotSize;
-			this.Height = num5 + DotSize;
+			this.Width = width + DotSize;
+			this.Height = height + DotSize;
 			this.RemakeBackground();
 		}
 
 		private void timerRodar_Tick(object sender, EventArgs e)
 		{
-			int num = DateTime.Now.Millisecond;
-			if (num < this.last)
+			int ms = DateTime.Now.Millisecond;
+			if (ms < this.last)
 			{
-				num += 0x3e8;
+				ms += 1000;
 			}
-			if ((num - this.last) >= this.timerRodar.Period)
+			if ((ms - this.last) >= this.timerRodar.Period)
 			{
-				this.last = num % 0x3e8;
+				this.last = ms % 1000;
 				this.OffsetX++;
 				this.Actualizar();
 			}
