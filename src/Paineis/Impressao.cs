@@ -471,9 +471,9 @@ namespace SELTEZA.Paineis
             finally { g.ReleaseHdc(hdc); }
             // The device offsets are in device pixels; dividing by DPI and multiplying by 25.4
             // gives millimetres. For example, 100 px at 600 dpi becomes 4 mm.
-            int x1 = (int)((x * (25.4)) / g.DpiX);
+            x = (int)((x * (25.4)) / g.DpiX);
             y = (int)((y * (25.4)) / g.DpiY);
-            return new Point(x1, y);
+            return new Point(x, y);
         }
 
         /// <summary>

@@ -69,7 +69,7 @@ namespace SELTEZA.Paineis
             string currentLang = Settings.Default.Language.ToString();
             ResourceManager rm = new ResourceManager("SELTEZA.Paineis.Properties.Resources", Assembly.GetExecutingAssembly());
             
-            mnuLanguage.Image = (Image)(rm).GetObject(SettingsManager.getSettingS("LANG" + currentLang + "_FLAG").ToLower() + "_small");
+            mnuLanguage.Image = (Image)rm.GetObject(SettingsManager.getSettingS("LANG" + currentLang + "_FLAG").ToLower() + "_small");
             mnuLanguage.DropDown.Items.Clear();
             // Languages are numbered from 1 to the configured count. The current language appears
             // only as the button's flag, not as a menu entry.
@@ -78,7 +78,7 @@ namespace SELTEZA.Paineis
                 if (i != Settings.Default.Language)
                 {
                     string txt = SettingsManager.getSettingS("LANGUAGE" + (i).ToString());
-                    Image img = (Image)(rm).GetObject(SettingsManager.getSettingS("LANG" + i.ToString() + "_FLAG").ToLower() + "_small");
+                    Image img = (Image)rm.GetObject(SettingsManager.getSettingS("LANG" + i.ToString() + "_FLAG").ToLower() + "_small");
                     ToolStripMenuItem tsmi = new ToolStripMenuItem(txt, img, LangChanged);
                     tsmi.Tag = i;
                     tsmi.ImageScaling = ToolStripItemImageScaling.None;
@@ -206,9 +206,9 @@ namespace SELTEZA.Paineis
                 // characters, padded to 121, plus "-->" (3 bytes): 4 + 121 + 3 = 128. For example,
                 // an offset of 1234 becomes "     1234". The offset must keep its 9-character
                 // width and position 4, because the reader parses Substring(4, 9).
-                string str = pos.ToString().PadLeft(9);
-                string str2 = "<!--" + str.PadRight(121) + "-->";
-                wr.Write(StaticFunctions.enc.GetBytes(str2));
+                string offset = pos.ToString().PadLeft(9);
+                string trailer = "<!--" + offset.PadRight(121) + "-->";
+                wr.Write(StaticFunctions.enc.GetBytes(trailer));
                 wr.Close();
                 fs.Close();
                 progressBar.Value = 100;
@@ -691,22 +691,22 @@ namespace SELTEZA.Paineis
 
 
                 // Waits until the tasks finish (with interface refreshed)
-                bool stillOne = false;
+                bool allFinished = false;
 
 
                 Thread.CurrentThread.Priority = ThreadPriority.Highest;
 
-                while (!stillOne)
+                while (!allFinished)
                 {
                     Thread.Sleep(100);
                     Application.DoEvents();
-                    stillOne = true;
+                    allFinished = true;
                     int progSum = 0;
                     for (int idxIndicador = 0; idxIndicador < numIndicadores; idxIndicador++)
                     {
                         progSum += progress[idxIndicador];
                         if (processingThreads[idxIndicador].IsAlive)
-                            stillOne = false;
+                            allFinished = false;
                     }
                     // The average is computed with integer division and then scaled into the 10 to
                     // 90 band. For example, a sum of 150 over 2 indicators gives 10 + 75 * 0.8 =
@@ -730,10 +730,8 @@ namespace SELTEZA.Paineis
             return success;
         }
 
-        private void FormatarAutomaticamenteDestinosIndicador(Projecto prj, int idx)
+        private void FormatarAutomaticamenteDestinosIndicador(Projecto prj, int idxIndicador)
         {
-            int idxIndicador = idx;
-
             int maxColunas = 0;
             int maxLinhas = 0;
             for (int idxIndicadorTmp = 0; idxIndicadorTmp < prj.configs.Count; idxIndicadorTmp++)
@@ -890,17 +888,17 @@ namespace SELTEZA.Paineis
             progressBar.Value = 95;
             if (prj != null && prj.Report.Count > 0)
             {
-                StreamWriter a = new StreamWriter(Environment.GetFolderPath(
+                StreamWriter log = new StreamWriter(Environment.GetFolderPath(
                 Environment.SpecialFolder.Personal) + System.IO.Path.DirectorySeparatorChar + "SELTEZA Editor log.txt", true, System.Text.Encoding.ASCII);
-                a.WriteLine();
-                a.WriteLine();
-                a.WriteLine("*******************   " + file + "   *******************");
-                a.WriteLine();
+                log.WriteLine();
+                log.WriteLine();
+                log.WriteLine("*******************   " + file + "   *******************");
+                log.WriteLine();
                 foreach (String str in prj.Report)
                 {
-                    a.WriteLine(str);
+                    log.WriteLine(str);
                 }
-                a.Close();
+                log.Close();
             }
             progressBar.Visible = false;
             if (success && prj != null)
@@ -945,12 +943,12 @@ namespace SELTEZA.Paineis
             // The mask is halved until it reaches zero, so the letter comes from the highest set
             // bit. For example, mask 4 gives cnt 2, which is 'C'. Masks at or above bit 26 give
             // '?'.
-            int pom = mask / 2;
-            while (pom != 0)
+            int rest = mask / 2;
+            while (rest != 0)
             {
                 // while there is any bit set in the mask
-                // shift it to the righ...    
-                pom = pom / 2;
+                // shift it to the right
+                rest = rest / 2;
                 cnt++;
             }
 
@@ -1068,7 +1066,7 @@ namespace SELTEZA.Paineis
 
         private void listaDestinos_Changed(object sender, UpdateEventArgs e)
         {
-            CarregaDestino(e.Value == null ? null:(Destino)e.Value);
+            CarregaDestino((Destino)e.Value);
         }
 
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
