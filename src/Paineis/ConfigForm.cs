@@ -12,7 +12,6 @@ namespace SELTEZA.Paineis {
 		private ModuloConfigPainel[] cps = new ModuloConfigPainel[16];
 		private Configs Pcfgs = Program.PROJECTO.configs;
 		private Configs cfgs = new Configs();
-		private bool first = true;
 		private System.ComponentModel.IContainer components;
 		private TabControl tabControl;
 		private TabPage ConfigPaineis;
@@ -95,10 +94,6 @@ namespace SELTEZA.Paineis {
 		}
 
 		private void tabControl_SelectedIndexChanged(object sender, EventArgs e) {
-			if (first) {
-				TabPage page = this.tabControl.SelectedTab;
-				TabPage memoria = this.Memoria;
-			}
 		}
 
 		void Cancel_Click(object s, EventArgs e) {
@@ -143,22 +138,22 @@ namespace SELTEZA.Paineis {
 			Program.PROJECTO.configs.Clear();
 			Program.PROJECTO.configs.AddRange(cfgs.GetRange(0, newNum));
 
-			System.Threading.Thread[] THs = new System.Threading.Thread[newNum];
+			System.Threading.Thread[] threads = new System.Threading.Thread[newNum];
 			progress = new ConfigProgress[newNum];
 
 			SuspendLayout();
 			for (int c = 0; c < newNum; c++) {
 				// Reformat a panel when it is new, its config differs from the old one, auto
 				// formatting is on, or a speed is set. The same test is repeated below and must
-				// stay in step, because progress[c] and THs[c] are only created when it holds.
+				// stay in step, because progress[c] and threads[c] are only created when it holds.
 				if (c > old.Count - 1 || old[c] != cfgs[c] || cfgs[c].FormatarAuto || cfgs[c].setSpeed != null) {
 					progress[c] = new ConfigProgress();
 					((tabControl.Controls["ConfigPaineis"].Controls["ListaConfigPaineis"] as Panel).Controls).Add(progress[c]);
 					progress[c].Location = cps[c].Location;
 					progress[c].Visible = true;
 					(tabControl.Controls["ConfigPaineis"].Controls["ListaConfigPaineis"] as Panel).Controls.Remove(cps[c]);
-					THs[c] = new System.Threading.Thread(Go);
-					THs[c].Start(c);
+					threads[c] = new System.Threading.Thread(Go);
+					threads[c].Start(c);
 					Program.Changed = true;
 				}
 			}
@@ -168,31 +163,31 @@ namespace SELTEZA.Paineis {
 
 			Enabled = false;
 
-			bool somebody_is_alive = false;
+			bool allFinished = false;
 
 			System.Threading.ThreadPriority prioridade = System.Threading.Thread.CurrentThread.Priority;
 			System.Threading.Thread.CurrentThread.Priority = System.Threading.ThreadPriority.Highest;
 
-			// The flag is inverted: the loop runs until no worker reports IsAlive. Each pass pumps
-			// messages so the progress bars repaint while the form is disabled.
-			while (!somebody_is_alive) {
+			// The loop runs until no worker reports IsAlive. Each pass pumps messages so the
+			// progress bars repaint while the form is disabled.
+			while (!allFinished) {
 				System.Threading.Thread.Sleep(100);
 				Application.DoEvents();
-				somebody_is_alive = true;
+				allFinished = true;
 
 				for (int c = 0; c < newNum; c++) {
 					if (c > old.Count - 1 || old[c] != cfgs[c] || cfgs[c].FormatarAuto || cfgs[c].setSpeed != null) {
 						// Workers only write progress[c].value; the bar itself is set here on the
 						// UI thread.
 						progress[c].PB.Value = progress[c].value;
-						if (THs[c].IsAlive) somebody_is_alive = false;
+						if (threads[c].IsAlive) allFinished = false;
 					}
 				}
 			}
 			for (int c = 0; c < newNum; c++) {
 				// This test lacks the setSpeed clause. A thread started only for a speed change is
 				// therefore not joined, but the wait loop above has already seen it finish.
-				if (c > old.Count - 1 || old[c] != cfgs[c] || cfgs[c].FormatarAuto) THs[c].Join();
+				if (c > old.Count - 1 || old[c] != cfgs[c] || cfgs[c].FormatarAuto) threads[c].Join();
 			}
 			System.Threading.Thread.CurrentThread.Priority = prioridade;
 
@@ -248,14 +243,14 @@ namespace SELTEZA.Paineis {
 		#endregion
 
 		private void Add_Click(object sender, EventArgs e) {
-			OpenFileDialog fbd = new OpenFileDialog();
-			fbd.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
-			fbd.Filter = SettingsManager.getText("OPEN_IMAGES_FILTER");
-			fbd.Multiselect = true;
-			DialogResult res = fbd.ShowDialog();
+			OpenFileDialog dlg = new OpenFileDialog();
+			dlg.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+			dlg.Filter = SettingsManager.getText("OPEN_IMAGES_FILTER");
+			dlg.Multiselect = true;
+			DialogResult res = dlg.ShowDialog();
 			Application.DoEvents();
 			if (res == DialogResult.OK) {
-				foreach (string file in fbd.FileNames) {
+				foreach (string file in dlg.FileNames) {
 					CustomBitmap cb = null;
 					try {
 						cb = new CustomBitmap(file);
