@@ -66,14 +66,6 @@ namespace Itenso.Rtf.Support
     }
 }
 
-namespace Itenso.Rtf.Converter.Image
-{
-    public class RtfVisualImageAdapter
-    {
-        public RtfVisualImageAdapter(System.Drawing.Imaging.ImageFormat format) { }
-    }
-}
-
 namespace Itenso.Rtf.Converter.Html
 {
     public class RtfHtmlConvertSettings { }

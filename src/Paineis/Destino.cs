@@ -48,7 +48,7 @@ namespace SELTEZA.Paineis
         /// </summary>
         public List<byte> Serialize()
         {
-            return new List<byte>(); ;
+            return new List<byte>();
         }
 
         public System.Xml.XmlElement SerializeXML(XmlDocument xmldoc)

@@ -135,13 +135,13 @@ namespace SELTEZA.Paineis
         public List<byte> Serialize() { throw new Exception("The method or operation is not implemented."); }
         public XmlElement SerializeXML(XmlDocument xmldoc)
         {
-            XmlElement foo = xmldoc.CreateElement("Images");
+            XmlElement images = xmldoc.CreateElement("Images");
             foreach(string key in Keys) {
-                XmlElement bar = this[key].SerializeXML(xmldoc);
-                bar.SetAttribute("Key", key);
-                foo.AppendChild(bar);
+                XmlElement image = this[key].SerializeXML(xmldoc);
+                image.SetAttribute("Key", key);
+                images.AppendChild(image);
             }
-            return foo;
+            return images;
         }
         /// <summary>
         /// Clear runs first, so loading replaces any current images. count is the 1-based index of

@@ -145,7 +145,7 @@ namespace SELTEZA.Paineis
 
         public void RefreshListaDestinos()
         {
-            RefreshListaDestinos((int?)null);
+            RefreshListaDestinos(null);
         }
 
         public void RefreshListaDestinos(int? idx)

@@ -11,7 +11,6 @@ using System.Xml;
 using SELTEZA.Grupos;
 using System.Windows.Forms.Design;
 using SELTEZA.Controls;
-using Itenso.Rtf.Converter.Image;
 using Itenso.Rtf.Converter.Html;
 using Itenso.Rtf.Support;
 using Itenso.Rtf.Parser;
@@ -409,7 +408,7 @@ namespace SELTEZA.Paineis
                     if (elem2.GetType() == typeof(RTFDomText))
                     {
                         RTFDomText txt = (RTFDomText)elem2;
-                        startpos += txt.Text.Length; ;
+                        startpos += txt.Text.Length;
                     }
                     if (elem2.GetType() == typeof(RTFDomImage))
                     {
@@ -732,8 +731,8 @@ namespace SELTEZA.Paineis
         }
         public bool trySize(int size)
         {
-            bool podeRodar = false;
-            return trySize(size, false, out podeRodar);
+            bool aRodar = false;
+            return trySize(size, false, out aRodar);
          }
         public bool trySize(int size , bool podeRodar , out bool aRodar)
         {
@@ -949,8 +948,6 @@ namespace SELTEZA.Paineis
                 parser.Parse(new RtfSource(_rtf));
                 IRtfGroup structureRoot = builder.StructureRoot;
 
-                var adapter = new RtfVisualImageAdapter(System.Drawing.Imaging.ImageFormat.Jpeg);
-
                 IRtfDocument doc = RtfInterpreterTool.BuildDoc(structureRoot);
                 
                 string html;
@@ -1156,9 +1153,9 @@ namespace SELTEZA.Paineis
         /// </summary>
         void SELTEZA.IUndoRedo.ActionUndo()
         {
-            Mensagem TMP = (Mensagem)this.Clone();
-            TMP.UndoValue = this;
-            RedoValue = TMP;
+            Mensagem redo = (Mensagem)this.Clone();
+            redo.UndoValue = this;
+            RedoValue = redo;
             copy(UndoValue);
             UndoValue = UndoValue.UndoValue;
             if (UndoValue != null) UndoValue.RedoValue = this;

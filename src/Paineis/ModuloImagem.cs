@@ -64,7 +64,6 @@ namespace SELTEZA.Paineis
         private void saveAs_Click(object sender, EventArgs e)
         {
             SaveFileDialog fd = new SaveFileDialog();
-            string strStartupPath = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
 
             fd.Filter = SettingsManager.getText("SAVE_IMAGES_FILTER");
             if (_bmp.Description != null) fd.FileName = _bmp.Description;
@@ -111,13 +110,13 @@ namespace SELTEZA.Paineis
                         Match foundkey = Regex.Match(data, @"\\picw[0-9]*\\");
                         if (foundkey.Success)
                         {
-                            String found2 = foundkey.Value;
+                            String picw = foundkey.Value;
                             // Strips the leading "\picw" (5 characters) and the trailing
                             // backslash, so "\picw12\" yields the key "12".
-                            String bmpname = found2.Substring(5, found2.Length - 6);
+                            String bmpname = picw.Substring(5, picw.Length - 6);
                             if (Program.PROJECTO.imagens.ContainsKey(bmpname))
                             {
-                                String newString = rtb.GetImageString((Image)Program.PROJECTO.imagens[bmpname].Bmp, bmpname);
+                                String newString = rtb.GetImageString(Program.PROJECTO.imagens[bmpname].Bmp, bmpname);
                                 newString = rx2.Match(newString).Value;
                                 // Messages whose key no longer names an image have that picture
                                 // group removed.

@@ -327,12 +327,12 @@ namespace SELTEZA.Paineis
             pag = 0;
             // Program.Changed is saved and restored because assigning Pag and refreshing fire
             // change handlers that would flag an unmodified project as changed.
-            bool h = Program.Changed;
+            bool changed = Program.Changed;
             Pag = info == null ? null : info[pag];
             if (Pag != null)
                 campoNumerico.Txt.BackColor = string.IsNullOrEmpty(Pag.corF.Name) ? campoNumerico.Txt.BackColor : Pag.corF;
             RefreshToolbar();
-            Program.Changed = h;
+            Program.Changed = changed;
             // Images are sorted first so entries of equal height come out adjacent; a new height
             // submenu starts whenever the height differs from the previous image, so unsorted
             // input would give duplicate height groups.
@@ -559,10 +559,10 @@ namespace SELTEZA.Paineis
             get
             {
                 if (campoNumerico.hasFocus)
-                    return campoNumerico as Object;
+                    return campoNumerico;
                 foreach (CampoTexto linha in Linhas)
                     if (linha.hasFocus)
-                        return linha as Object;
+                        return linha;
                 return null;
             }
         }

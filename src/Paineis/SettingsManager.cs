@@ -30,12 +30,12 @@ namespace SELTEZA.Paineis {
                 lastLangString = getSettingS("LANG" + lastLangIdx);
             }
             string lang = lastLangString;
-            string compleIdentifier = lang + "_" + name;
+            string fullIdentifier = lang + "_" + name;
             try {
                 // Cache keys carry the language prefix, so texts cached for an earlier language
                 // stay cached but are not reused.
-                if (cache.ContainsKey(compleIdentifier)) return cache[compleIdentifier];
-                string value = getValue(compleIdentifier);
+                if (cache.ContainsKey(fullIdentifier)) return cache[fullIdentifier];
+                string value = getValue(fullIdentifier);
                 // Falls back to the ALL_ key shared by every language; if that is missing too,
                 // value is null and the catch returns the key itself.
                 if (value == null) value = getValue("ALL_" + name);
@@ -43,7 +43,7 @@ namespace SELTEZA.Paineis {
                 // a cycle of aliases recurses until the stack overflows.
                 if (value.StartsWith("{SAME_AS} ")) {
                     value = getText(value.Substring(10));
-                    cache.Add(compleIdentifier, value);
+                    cache.Add(fullIdentifier, value);
                     return value;
                 }
                 // Config values hold a literal backslash-r-backslash-n, turned here into a real
@@ -52,16 +52,16 @@ namespace SELTEZA.Paineis {
                 // Each {Name} token is replaced by the text for Name, e.g. "Save {File}" takes the
                 // File text.
                 for (Match m = regexCommands.Match(value); m.Success; m = m.NextMatch()) {
-                    String str2 = m.Value.Substring(1, m.Value.Length - 2);
-                    value = value.Replace(m.Value, getText(str2));
+                    String key = m.Value.Substring(1, m.Value.Length - 2);
+                    value = value.Replace(m.Value, getText(key));
                 }
-                cache.Add(compleIdentifier, value);
+                cache.Add(fullIdentifier, value);
                 return value;
             } catch {
                 // Missing texts show as "LANG_name" so gaps are visible, and are cached so the
                 // lookup is not repeated.
                 string value = lang + "_" + name;
-                cache.Add(compleIdentifier, value);
+                cache.Add(fullIdentifier, value);
                 return value;
             }
 
