@@ -27,7 +27,6 @@ namespace SELTEZA.Paineis
 
     public class Projecto : ISerialization
     {
-        List<byte>[] data;
         public Grupos.GrupoFonts fontes = new Grupos.GrupoFonts();
         public Grupos.GrupoFontsBmp fontesBmp = new Grupos.GrupoFontsBmp();
 
@@ -80,11 +79,11 @@ namespace SELTEZA.Paineis
         {
             for (int i = 1; i < 1000; i++)
             {
-                string w = i.ToString();
-                if (!imagens.ContainsKey(w))
+                string key = i.ToString();
+                if (!imagens.ContainsKey(key))
                 {
-                    imagens.Add(w, bmp);
-                    return w;
+                    imagens.Add(key, bmp);
+                    return key;
                 }
             }
             return null;
@@ -97,9 +96,7 @@ namespace SELTEZA.Paineis
 
         public void VerificaTamanhoBD()
         {
-            bool retval = true;
-            if (StaticFunctions.OrganizaMemoria() == null) retval = false;
-            if (!retval)
+            if (StaticFunctions.OrganizaMemoria() == null)
                 MessageBox.Show(SettingsManager.getText("DATABASE_TOO_BIG_TEXT"), SettingsManager.getText("DATABASE_TOO_BIG_TITLE"));
         }
 
@@ -136,9 +133,9 @@ namespace SELTEZA.Paineis
             get
             {
                 List<Pagina> l = new List<Pagina>();
-                foreach (InfoIndicador i1 in All_Infoindicadores)
-                    foreach (Pagina i2 in i1)
-                        l.Add(i2);
+                foreach (InfoIndicador ind in All_Infoindicadores)
+                    foreach (Pagina p in ind)
+                        l.Add(p);
                 return l;
             }
         }
@@ -148,11 +145,11 @@ namespace SELTEZA.Paineis
             get
             {
                 List<Mensagem> l = new List<Mensagem>();
-                foreach (Pagina i2 in All_Paginas)
+                foreach (Pagina p in All_Paginas)
                 {
                     // Each page's number message comes before its lines.
-                    l.Add(i2.Num);
-                    foreach (Mensagem m in i2)
+                    l.Add(p.Num);
+                    foreach (Mensagem m in p)
                         l.Add(m);
                 }
                 return l;
@@ -172,9 +169,9 @@ namespace SELTEZA.Paineis
             l.AddRange(configs.Serialize());
 
             //lista de referencias
-            List<IdxEntry> l2 = new List<IdxEntry>();
-            List<List<byte>> l2bmp = StaticFunctions.OrganizaMemoria();
-            List<IdxEntry> l2x = new List<IdxEntry>();
+            List<IdxEntry> descricoes = new List<IdxEntry>();
+            List<List<byte>> blocos = StaticFunctions.OrganizaMemoria();
+            List<IdxEntry> indiceIDs = new List<IdxEntry>();
 
             int i = 0;
             // Block offsets start at 128 + 32 per destination. Example: 3 destinations put the
@@ -187,35 +184,34 @@ namespace SELTEZA.Paineis
                 IdxEntry ie = new IdxEntry();
                 ie.str = id;
                 ie.idx = i;
-                l2x.Add(ie);
+                indiceIDs.Add(ie);
                 ie = new IdxEntry();
                 // PadRight pads short descriptions and Substring cuts long ones to the 16 bytes the
                 // offsets count. ASCII turns other characters into '?'.
                 ie.str = id + d.Descricao.PadRight(16).Substring(0, 16);
                 ie.idx = j;
-                // l2bmp must hold one block per destination in the same order as grupoDestinos.
-                j += l2bmp[i].Count;
-                l2.Add(ie);
+                // blocos must hold one block per destination in the same order as grupoDestinos.
+                j += blocos[i].Count;
+                descricoes.Add(ie);
                 i++;
             }
 
-            foreach (IdxEntry s in l2)
+            foreach (IdxEntry s in descricoes)
             {
                 l.AddRange(System.Text.Encoding.ASCII.GetBytes(s.str));
                 l.AddRange(BitConverter.GetBytes(s.idx));
             }
 
-            l2x.Sort();
-            foreach (IdxEntry s in l2x)
+            indiceIDs.Sort();
+            foreach (IdxEntry s in indiceIDs)
             {
                 l.AddRange(System.Text.Encoding.ASCII.GetBytes(s.str));
                 // The position is stored as a short, so values above 32767 wrap.
                 l.AddRange(BitConverter.GetBytes((short)(s.idx)));
             }
 
-            foreach (List<byte> bytes in l2bmp)
+            foreach (List<byte> bytes in blocos)
                 l.AddRange(bytes);
-            data = null;
             return l;
         }
 
