@@ -35,9 +35,9 @@ namespace SELTEZA.Paineis.UI
                 if (value != null)
                 {
                     if (_msg != null)
-                        _msg.CortouTexto -= _msg_Changed;
+                        _msg.CortouTexto -= _msg_CortouTexto;
                     _msg = value;
-                    _msg.CortouTexto += _msg_Changed;
+                    _msg.CortouTexto += _msg_CortouTexto;
 
                     try
                     {
@@ -77,7 +77,7 @@ namespace SELTEZA.Paineis.UI
         /// Txt_TextChanged and back into _msg.Text. The caret is restored by index, so it can land
         /// on different text if the cut was before it.
         /// </summary>
-        internal void _msg_Changed(object sender, UpdateEventArgs e)
+        internal void _msg_CortouTexto(object sender, UpdateEventArgs e)
         {
             try
             {
@@ -525,9 +525,9 @@ namespace SELTEZA.Paineis.UI
         private System.Windows.Forms.Button Save;
         private System.Windows.Forms.Button Convert2Mono;
         private System.Windows.Forms.Button ClearImage;
-        private Label label2;
-        private Label label1;
-        private Label label3;
+        private Label lblZoom;
+        private Label lblHeight;
+        private Label lblWidth;
         ColorDialog cd = new ColorDialog();
         public EdicaoBitmaps(Bitmap bmp)
         {
@@ -614,22 +614,22 @@ namespace SELTEZA.Paineis.UI
 
         private void Save_Click(object sender, EventArgs e)
         {
-            SaveFileDialog ofd = new SaveFileDialog();
-            ofd.Filter = SettingsManager.getText("SAVE_IMAGES_FILTER");
-            DialogResult dr = ofd.ShowDialog(); Application.DoEvents();
+            SaveFileDialog sfd = new SaveFileDialog();
+            sfd.Filter = SettingsManager.getText("SAVE_IMAGES_FILTER");
+            DialogResult dr = sfd.ShowDialog(); Application.DoEvents();
             if (dr == DialogResult.OK)
             {
                 // Always written as PNG, whatever extension was chosen in the dialog.
-                this.bmpEditor.Bmp.Save(ofd.FileName, System.Drawing.Imaging.ImageFormat.Png);
+                this.bmpEditor.Bmp.Save(sfd.FileName, System.Drawing.Imaging.ImageFormat.Png);
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void Convert2Mono_Click(object sender, EventArgs e)
         {
             this.bmpEditor.ConverterParaMono();
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void ClearImage_Click(object sender, EventArgs e)
         {
             this.bmpEditor.Clear();
         }
@@ -676,9 +676,9 @@ namespace SELTEZA.Paineis.UI
             this.Save = new System.Windows.Forms.Button();
             this.Convert2Mono = new System.Windows.Forms.Button();
             this.ClearImage = new System.Windows.Forms.Button();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
+            this.lblZoom = new System.Windows.Forms.Label();
+            this.lblHeight = new System.Windows.Forms.Label();
+            this.lblWidth = new System.Windows.Forms.Label();
             this.bmpEditor = new EditorBitmaps();
             ((System.ComponentModel.ISupportInitialize)(this.UD_Width)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.UD_Height)).BeginInit();
@@ -831,7 +831,7 @@ namespace SELTEZA.Paineis.UI
             this.Convert2Mono.Size = new System.Drawing.Size(40, 40);
             this.Convert2Mono.TabIndex = 9;
             this.Convert2Mono.UseVisualStyleBackColor = true;
-            this.Convert2Mono.Click += new System.EventHandler(this.button1_Click);
+            this.Convert2Mono.Click += new System.EventHandler(this.Convert2Mono_Click);
             // 
             // ClearImage
             // 
@@ -842,34 +842,34 @@ namespace SELTEZA.Paineis.UI
             this.ClearImage.Size = new System.Drawing.Size(40, 40);
             this.ClearImage.TabIndex = 10;
             this.ClearImage.UseVisualStyleBackColor = true;
-            this.ClearImage.Click += new System.EventHandler(this.button2_Click);
+            this.ClearImage.Click += new System.EventHandler(this.ClearImage_Click);
             // 
-            // label2
+            // lblZoom
             // 
-            this.label2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.label2.Image = SELTEZA.Paineis.Properties.Resources.zoom16x16;
-            this.label2.Location = new System.Drawing.Point(340, 392);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(16, 16);
-            this.label2.TabIndex = 12;
+            this.lblZoom.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.lblZoom.Image = SELTEZA.Paineis.Properties.Resources.zoom16x16;
+            this.lblZoom.Location = new System.Drawing.Point(340, 392);
+            this.lblZoom.Name = "lblZoom";
+            this.lblZoom.Size = new System.Drawing.Size(16, 16);
+            this.lblZoom.TabIndex = 12;
             // 
-            // label1
+            // lblHeight
             // 
-            this.label1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.label1.Image = SELTEZA.Paineis.Properties.Resources.height;
-            this.label1.Location = new System.Drawing.Point(340, 336);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(16, 16);
-            this.label1.TabIndex = 13;
+            this.lblHeight.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.lblHeight.Image = SELTEZA.Paineis.Properties.Resources.height;
+            this.lblHeight.Location = new System.Drawing.Point(340, 336);
+            this.lblHeight.Name = "lblHeight";
+            this.lblHeight.Size = new System.Drawing.Size(16, 16);
+            this.lblHeight.TabIndex = 13;
             // 
-            // label3
+            // lblWidth
             // 
-            this.label3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.label3.Image = SELTEZA.Paineis.Properties.Resources.width;
-            this.label3.Location = new System.Drawing.Point(340, 359);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(16, 16);
-            this.label3.TabIndex = 14;
+            this.lblWidth.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.lblWidth.Image = SELTEZA.Paineis.Properties.Resources.width;
+            this.lblWidth.Location = new System.Drawing.Point(340, 359);
+            this.lblWidth.Name = "lblWidth";
+            this.lblWidth.Size = new System.Drawing.Size(16, 16);
+            this.lblWidth.TabIndex = 14;
             // 
             // bmpEditor
             // 
@@ -895,10 +895,10 @@ namespace SELTEZA.Paineis.UI
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(741, 428);
             this.Controls.Add(this.bmpEditor);
-            this.Controls.Add(this.label3);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.lblWidth);
+            this.Controls.Add(this.lblHeight);
             this.Controls.Add(this.preview);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.lblZoom);
             this.Controls.Add(this.UD_Width);
             this.Controls.Add(this.ClearImage);
             this.Controls.Add(this.UD_Height);
