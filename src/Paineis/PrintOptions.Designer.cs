@@ -16,9 +16,9 @@ namespace SELTEZA.Paineis
         private void InitializeComponent()
         {
             this.Print = new System.Windows.Forms.Button();
-            this.radioButton1 = new System.Windows.Forms.RadioButton();
-            this.radioButton2 = new System.Windows.Forms.RadioButton();
-            this.radioButton3 = new System.Windows.Forms.RadioButton();
+            this.rbSimpleList = new System.Windows.Forms.RadioButton();
+            this.rbFullList = new System.Windows.Forms.RadioButton();
+            this.rbFullListBitmaps = new System.Windows.Forms.RadioButton();
             this.Preview = new System.Windows.Forms.Button();
             this.Cancel = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -34,40 +34,40 @@ namespace SELTEZA.Paineis
             this.Print.UseVisualStyleBackColor = true;
             this.Print.Click += new System.EventHandler(this.Print_Click);
             // 
-            // radioButton1
+            // rbSimpleList
             // 
-            this.radioButton1.AutoSize = true;
-            this.radioButton1.Checked = true;
-            this.radioButton1.Location = new System.Drawing.Point(23, 29);
-            this.radioButton1.Name = "radioButton1";
-            this.radioButton1.Size = new System.Drawing.Size(104, 17);
-            this.radioButton1.TabIndex = 0;
-            this.radioButton1.TabStop = true;
-            this.radioButton1.Text = "Lista de destinos";
-            this.radioButton1.UseVisualStyleBackColor = true;
-            this.radioButton1.Click += new System.EventHandler(this.radioButton1_Click);
+            this.rbSimpleList.AutoSize = true;
+            this.rbSimpleList.Checked = true;
+            this.rbSimpleList.Location = new System.Drawing.Point(23, 29);
+            this.rbSimpleList.Name = "rbSimpleList";
+            this.rbSimpleList.Size = new System.Drawing.Size(104, 17);
+            this.rbSimpleList.TabIndex = 0;
+            this.rbSimpleList.TabStop = true;
+            this.rbSimpleList.Text = "Lista de destinos";
+            this.rbSimpleList.UseVisualStyleBackColor = true;
+            this.rbSimpleList.Click += new System.EventHandler(this.rbSimpleList_Click);
             // 
-            // radioButton2
+            // rbFullList
             // 
-            this.radioButton2.AutoSize = true;
-            this.radioButton2.Location = new System.Drawing.Point(23, 62);
-            this.radioButton2.Name = "radioButton2";
-            this.radioButton2.Size = new System.Drawing.Size(201, 17);
-            this.radioButton2.TabIndex = 1;
-            this.radioButton2.Text = "Lista de destinos com todos os textos";
-            this.radioButton2.UseVisualStyleBackColor = true;
-            this.radioButton2.Click += new System.EventHandler(this.radioButton2_Click);
+            this.rbFullList.AutoSize = true;
+            this.rbFullList.Location = new System.Drawing.Point(23, 62);
+            this.rbFullList.Name = "rbFullList";
+            this.rbFullList.Size = new System.Drawing.Size(201, 17);
+            this.rbFullList.TabIndex = 1;
+            this.rbFullList.Text = "Lista de destinos com todos os textos";
+            this.rbFullList.UseVisualStyleBackColor = true;
+            this.rbFullList.Click += new System.EventHandler(this.rbFullList_Click);
             // 
-            // radioButton3
+            // rbFullListBitmaps
             // 
-            this.radioButton3.AutoSize = true;
-            this.radioButton3.Location = new System.Drawing.Point(23, 95);
-            this.radioButton3.Name = "radioButton3";
-            this.radioButton3.Size = new System.Drawing.Size(267, 17);
-            this.radioButton3.TabIndex = 4;
-            this.radioButton3.Text = "Lista de destinos com todos os textos e indicadores";
-            this.radioButton3.UseVisualStyleBackColor = true;
-            this.radioButton3.Click += new System.EventHandler(this.radioButton3_Click);
+            this.rbFullListBitmaps.AutoSize = true;
+            this.rbFullListBitmaps.Location = new System.Drawing.Point(23, 95);
+            this.rbFullListBitmaps.Name = "rbFullListBitmaps";
+            this.rbFullListBitmaps.Size = new System.Drawing.Size(267, 17);
+            this.rbFullListBitmaps.TabIndex = 4;
+            this.rbFullListBitmaps.Text = "Lista de destinos com todos os textos e indicadores";
+            this.rbFullListBitmaps.UseVisualStyleBackColor = true;
+            this.rbFullListBitmaps.Click += new System.EventHandler(this.rbFullListBitmaps_Click);
             // 
             // Preview
             // 
@@ -98,10 +98,10 @@ namespace SELTEZA.Paineis
             this.ClientSize = new System.Drawing.Size(396, 176);
             this.Controls.Add(this.Cancel);
             this.Controls.Add(this.Preview);
-            this.Controls.Add(this.radioButton3);
+            this.Controls.Add(this.rbFullListBitmaps);
             this.Controls.Add(this.Print);
-            this.Controls.Add(this.radioButton2);
-            this.Controls.Add(this.radioButton1);
+            this.Controls.Add(this.rbFullList);
+            this.Controls.Add(this.rbSimpleList);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.Name = "PrintOptions";
             this.Text = "PrintOptions";
@@ -110,9 +110,9 @@ namespace SELTEZA.Paineis
         }
 
         private System.Windows.Forms.Button Print;
-        private System.Windows.Forms.RadioButton radioButton1;
-        private System.Windows.Forms.RadioButton radioButton2;
-        private System.Windows.Forms.RadioButton radioButton3;
+        private System.Windows.Forms.RadioButton rbSimpleList;
+        private System.Windows.Forms.RadioButton rbFullList;
+        private System.Windows.Forms.RadioButton rbFullListBitmaps;
         private System.Windows.Forms.Button Preview;
         private System.Windows.Forms.Button Cancel;
     }

@@ -23,26 +23,26 @@ namespace SELTEZA.Paineis
         void IMultiIdioma.SetLanguage()
         {
             Text = SettingsManager.getText("PRINT_OPTIONS_TITLE");
-            radioButton1.Text = SettingsManager.getText("PRINT_OPTIONS_SIMPLE_LIST");
-            radioButton2.Text = SettingsManager.getText("PRINT_OPTIONS_FULL_LIST");
-            radioButton3.Text = SettingsManager.getText("PRINT_OPTIONS_FULL_LIST_BMP");
+            rbSimpleList.Text = SettingsManager.getText("PRINT_OPTIONS_SIMPLE_LIST");
+            rbFullList.Text = SettingsManager.getText("PRINT_OPTIONS_FULL_LIST");
+            rbFullListBitmaps.Text = SettingsManager.getText("PRINT_OPTIONS_FULL_LIST_BMP");
             Print.Text = SettingsManager.getText("PRINT_OPTIONS_PRINT");
             Preview.Text = SettingsManager.getText("PRINT_OPTIONS_PREVIEW");
             Cancel.Text = SettingsManager.getText("CANCEL");
         }
 
-        private void radioButton1_Click(object sender, EventArgs e)
+        private void rbSimpleList_Click(object sender, EventArgs e)
         {
             FullList = PrintBitmaps = false;
         }
 
-        private void radioButton2_Click(object sender, EventArgs e)
+        private void rbFullList_Click(object sender, EventArgs e)
         {
             FullList = true;
             PrintBitmaps = false;
         }
 
-        private void radioButton3_Click(object sender, EventArgs e)
+        private void rbFullListBitmaps_Click(object sender, EventArgs e)
         {
             FullList = PrintBitmaps = true;
         }
