@@ -150,21 +150,21 @@ namespace SELTEZA.Grupos
         /// </summary>
         void IUndoRedo.ActionUndo()
         {
-            Grupo tmp1 = (Grupo)OldValue.Clone();
-            Grupo tmp2 = (Grupo)Clone();
-            Sync(tmp1);
-            OldValue = tmp1.OldValue;
-            RedoValue = tmp2;
+            Grupo restored = (Grupo)OldValue.Clone();
+            Grupo current = (Grupo)Clone();
+            Sync(restored);
+            OldValue = restored.OldValue;
+            RedoValue = current;
         }
         void IUndoRedo.ActionRedo()
         {
             if (RedoValue == null)
                 return;
-            Grupo tmp1 = (Grupo)RedoValue.Clone();
-            Grupo tmp2 = (Grupo)Clone();
-            Sync(tmp1);
-            RedoValue = tmp1.RedoValue;
-            OldValue = tmp2;
+            Grupo restored = (Grupo)RedoValue.Clone();
+            Grupo current = (Grupo)Clone();
+            Sync(restored);
+            RedoValue = restored.RedoValue;
+            OldValue = current;
         }
         bool IUndoRedo.CanUndo()
         {
@@ -206,7 +206,6 @@ namespace SELTEZA.Grupos
             {
                 for (int t = 0; t < Count; t++)
                 {
-                    object obj = this[t];
                     if (g[t] != this[t])
                     {
                         ((IChangedNotification)this[t]).Changed -= OnChanged;

@@ -23,10 +23,10 @@ namespace SELTEZA.Grupos
         /// </summary>
         public void LoadAllAsmDirectory()
         {
-            foreach (System.Collections.DictionaryEntry word in asmFonts.ResourceManager.GetResourceSet(
+            foreach (System.Collections.DictionaryEntry entry in asmFonts.ResourceManager.GetResourceSet(
                 System.Globalization.CultureInfo.CurrentCulture, true, true))
             {
-                Add(new bmpFont((string)word.Value));
+                Add(new bmpFont((string)entry.Value));
             }
             Sort();
         }
@@ -58,9 +58,9 @@ namespace SELTEZA.Grupos
         {
             get
             {
-                foreach (bmpFont btm in this)
-                    if (btm.Descricao == name)
-                       return btm;
+                foreach (bmpFont font in this)
+                    if (font.Descricao == name)
+                       return font;
                 return null;
             }
         }
