@@ -37,11 +37,11 @@ namespace SELTEZA.Listas
             System.Reflection.PropertyInfo property = type.GetProperty(nome);
             if (property != null)
             {
-                object obj2 = property.GetValue(obj, null);
-                if (obj2 == null)
+                object value = property.GetValue(obj, null);
+                if (value == null)
                     return "";
                 else
-                    return obj2.ToString();
+                    return value.ToString();
             }
             else
                 return Convert.ToString(type.GetField(nome).GetValue(obj));

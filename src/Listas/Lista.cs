@@ -219,22 +219,22 @@ namespace SELTEZA.Listas
         {
             if (AutoSizeColumnsAutomatically && !Updating)
             {
-                int w = 0;
+                int totalWidth = 0;
                 for (int t = 0; t < Columns.Count; t++)
                 {
                     ColumnHeader hdr = Columns[t];
                     hdr.AutoResize(ColumnHeaderAutoResizeStyle.HeaderSize);
-                    int width1 = hdr.Width;
+                    int headerWidth = hdr.Width;
                     hdr.AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
-                    if (width1 > hdr.Width)
+                    if (headerWidth > hdr.Width)
                     {
                         hdr.AutoResize(ColumnHeaderAutoResizeStyle.HeaderSize);
                     }
-                    w += hdr.Width;
+                    totalWidth += hdr.Width;
                 }
-                if (w < Width && Columns.Count > 0)
+                if (totalWidth < Width && Columns.Count > 0)
                 {
-                    Columns[Columns.Count - 1].Width += Width - w - 30;
+                    Columns[Columns.Count - 1].Width += Width - totalWidth - 30;
                 }
             }
         }

@@ -21,13 +21,13 @@ namespace SELTEZA.Listas
             ListView list = (ListView)sender;
             if (e.Button == MouseButtons.Left)
             {
-                string itms = "ADD;";
+                string payload = "ADD;";
                 foreach (ListViewItem itm in list.SelectedItems)
                 {
-                    itms += itm.Index.ToString() + ";";
+                    payload += itm.Index.ToString() + ";";
                 }
                 // TrimEnd removes the trailing separator; with no selection the payload is "ADD".
-                list.DoDragDrop(itms.TrimEnd(';'), DragDropEffects.Copy | DragDropEffects.Move);
+                list.DoDragDrop(payload.TrimEnd(';'), DragDropEffects.Copy | DragDropEffects.Move);
             }
         }
     }

@@ -90,10 +90,10 @@ namespace SELTEZA.Listas
                 e.Effect = DragDropEffects.None;
                 return;
             }
-            string[] str = e.Data.GetData(DataFormats.Text).ToString().Split(';');
-            if (str.GetLength(0) < 2)
+            string[] payload = e.Data.GetData(DataFormats.Text).ToString().Split(';');
+            if (payload.GetLength(0) < 2)
                 return;
-            if (str[0] == "ADD")
+            if (payload[0] == "ADD")
                 e.Effect = DragDropEffects.Copy;
             else
                 e.Effect = DragDropEffects.Move;
@@ -106,12 +106,12 @@ namespace SELTEZA.Listas
         {
             if (e.Button == MouseButtons.Left)
             {
-                string itms = "MOVE;";
+                string payload = "MOVE;";
                 foreach (ListViewItem itm in SelectedItems)
                 {
-                    itms += itm.Index.ToString() + ";";
+                    payload += itm.Index.ToString() + ";";
                 }
-                DoDragDrop(itms.TrimEnd(';'), DragDropEffects.Copy | DragDropEffects.Move);
+                DoDragDrop(payload.TrimEnd(';'), DragDropEffects.Copy | DragDropEffects.Move);
             }
         }
         /// <summary>
@@ -120,16 +120,16 @@ namespace SELTEZA.Listas
         /// </summary>
         protected virtual void OnDragDrop(Object sender, DragEventArgs e)
         {
-            string[] str = e.Data.GetData(DataFormats.Text).ToString().Split(';');
-            if (str.GetLength(0) < 2)
+            string[] payload = e.Data.GetData(DataFormats.Text).ToString().Split(';');
+            if (payload.GetLength(0) < 2)
                 return;
             int id;
-            if (!int.TryParse(str[1], out id))
+            if (!int.TryParse(payload[1], out id))
                 return;
             
             Point pt = PointToClient(new Point(e.X, e.Y));
             int idx = GetItemAt(pt.X, pt.Y) == null ? Items.Count : GetItemAt(pt.X, pt.Y).Index;
-            if (str[0] == "MOVE")
+            if (payload[0] == "MOVE")
                 grupo.Move(id, idx);
             else
                 grupo.Insert(idx, objToAdd(id));
