@@ -22,11 +22,9 @@ namespace SELTEZA
 		{
 			if(Activated)
 			{
-				// The i--,i++ pair leaves i fixed, so each RemoveAt shifts the next redo entry
-				// into slot action+1 until only entries up to action remain.
-				for(int i=action+1;i<objectos.Count;i--,i++)
+				while(objectos.Count>action+1)
 				{
-					objectos.RemoveAt(i);
+					objectos.RemoveAt(action+1);
 				}
 				objectos.Add(obj);
 				action++;

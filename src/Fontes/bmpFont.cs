@@ -64,51 +64,51 @@ namespace SELTEZA.Fontes
             string[] rows = sr.ReadToEnd().Split(new string[] { "\r", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             sr.Close();
 
-            int charnum = 0, i = 0;
+            int bytesRead = 0, i = 0;
             char key = (char)0xFFFF;
-            string linha = "";
+            string bits = "";
 
             // Each glyph column is stored as whole bytes, so this rounds up. For example, sizey 11
             // gives 2 bytes per column.
-            int charsPerLine = (int)Math.Ceiling((float)sizey / 8);
-            string cher = "dc.b\t%", cher2 = "dc.b\t";
-            string[] cher3 = new string[] { "dc.b\t" }, cher4 = new string[] { "dc.b\t%" };
+            int bytesPerColumn = (int)Math.Ceiling((float)sizey / 8);
+            string bitsPrefix = "dc.b\t%", countPrefix = "dc.b\t";
+            string[] countSeparator = new string[] { "dc.b\t" }, bitsSeparator = new string[] { "dc.b\t%" };
             BitArray ba = null;
             int width = 0;
             foreach (string line in rows)
             {
                 // A "dc.b" line with a tab but no '%' holds a byte count. Dividing it by bytes per
                 // column gives the glyph width, so 10 bytes at 2 per column is 5 columns.
-                if (!line.Contains(cher) && line.Contains(cher2))
+                if (!line.Contains(bitsPrefix) && line.Contains(countPrefix))
                 {
-                    args = line.Split(cher3, StringSplitOptions.RemoveEmptyEntries);
+                    args = line.Split(countSeparator, StringSplitOptions.RemoveEmptyEntries);
                     if (args.GetLength(0) == 2)
                     {
-                        width = int.Parse(args[1]) / charsPerLine;
+                        width = int.Parse(args[1]) / bytesPerColumn;
                         // Bits are laid out row by row: bit (row j, column i) sits at j * width +
                         // i.
                         ba = new BitArray(width * sizey);
                     }
 
                 }
-                args = line.Split(cher4, StringSplitOptions.RemoveEmptyEntries);
+                args = line.Split(bitsSeparator, StringSplitOptions.RemoveEmptyEntries);
                 if (args.GetLength(0) == 2)
                 {
-                    charnum++;
-                    linha += args[1];
+                    bytesRead++;
+                    bits += args[1];
                     // Once a column's bytes are all gathered, only the first sizey binary digits
                     // are used. Any padding digits in the last byte are dropped.
-                    if (charnum == charsPerLine)
+                    if (bytesRead == bytesPerColumn)
                     {
-                        char[] chars = linha.ToCharArray(0, sizey);
+                        char[] chars = bits.ToCharArray(0, sizey);
                         for (int j = 0; i < width && j < sizey; j++)
                         {
                             if (chars[j] != '0')
                                 ba.Set(j * width + i, true);
                         }
-                        charnum = 0;
+                        bytesRead = 0;
                         i++;
-                        linha = "";
+                        bits = "";
                     }
                 }
                 else if (line.StartsWith(@"ch"))
@@ -153,21 +153,20 @@ namespace SELTEZA.Fontes
         #region ISerialization members
         public List<byte> Serialize()
         {
-            int charsPerLine = (sizey - 1) / 8 + 1;
-            List<byte> ret = new List<byte>(charsPerLine * sizex * 256 + 256);
-            byte[] data = new byte[charsPerLine];
+            int bytesPerColumn = (sizey - 1) / 8 + 1;
+            List<byte> ret = new List<byte>(bytesPerColumn * sizex * 256 + 256);
             return ret;
         }
 
         public System.Xml.XmlElement SerializeXML(System.Xml.XmlDocument xmldoc)
         {
-            System.Xml.XmlElement me = xmldoc.CreateElement("Font");
-            me.SetAttribute("SizeX", sizex.ToString());
-            me.SetAttribute("SizeY", sizey.ToString());
-            me.SetAttribute("MinSpacing", EspacamentoMin.ToString());
-            me.SetAttribute("MaxSpacing", EspacamentoMax.ToString());
-            me.SetAttribute("Description", Descricao);
-            return me;
+            System.Xml.XmlElement element = xmldoc.CreateElement("Font");
+            element.SetAttribute("SizeX", sizex.ToString());
+            element.SetAttribute("SizeY", sizey.ToString());
+            element.SetAttribute("MinSpacing", EspacamentoMin.ToString());
+            element.SetAttribute("MaxSpacing", EspacamentoMax.ToString());
+            element.SetAttribute("Description", Descricao);
+            return element;
         }
 
         /// <summary>
