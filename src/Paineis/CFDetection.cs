@@ -32,8 +32,10 @@ namespace SELTEZA.Paineis
             string found = null;
             try
             {
+                // The mount table is read once for the whole pass.
+                string[] mounts = File.Exists("/proc/mounts") ? File.ReadAllLines("/proc/mounts") : new string[0];
                 foreach (DriveInfo d in DriveInfo.GetDrives())
-                    if ((d.DriveType == DriveType.Removable || RemovableOnLinux(d)) && d.IsReady)
+                    if ((d.DriveType == DriveType.Removable || RemovableOnLinux(d, mounts)) && d.IsReady)
                     {
                         found = d.RootDirectory.FullName;
                         break;
@@ -46,13 +48,11 @@ namespace SELTEZA.Paineis
         /// <summary>
         /// Mono on Linux reports no drive as Removable: there a mounted drive counts when the
         /// system marks its block device removable (/sys/block/&lt;device&gt;/removable is 1, the
-        /// device taken from the mount table; a partition's is its disk's).
+        /// device taken from the mount table's lines; a partition's is its disk's).
         /// </summary>
-        private static bool RemovableOnLinux(DriveInfo d)
+        private static bool RemovableOnLinux(DriveInfo d, string[] mounts)
         {
-            if (!File.Exists("/proc/mounts"))
-                return false;
-            foreach (string line in File.ReadAllLines("/proc/mounts"))
+            foreach (string line in mounts)
             {
                 string[] f = line.Split(' ');
                 if (f.Length < 2 || f[1].Replace("\\040", " ") != d.Name)
