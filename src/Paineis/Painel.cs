@@ -178,7 +178,7 @@ namespace SELTEZA.Paineis
 									// The modulo wraps the scrolling content so it repeats every
 									// FullWCR columns. The ushort cast keeps the key within the
 									// 0..65535 brush range.
-									int key = (ushort)this.bmps.Rotativo[Math.Abs(i + start) % this.bmps.FullWCR, j];
+									int key = (ushort)this.bmps.Rotativo[(i + start) % this.bmps.FullWCR, j];
 									if (((key != 0) && (x < this.LedsTodos.GetLength(0))) && ((this.bmps.YCR + j) < this._Config.Linhas))
 									{
 										if (!this.LedsAcesosR.ContainsKey(key))
