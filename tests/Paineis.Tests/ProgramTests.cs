@@ -210,6 +210,11 @@ namespace Paineis.Tests
             return e.HasMorePages;
         }
 
+        static FieldInfo CampoImpressao(string nome)
+        {
+            return typeof(Impressao).GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance);
+        }
+
         static int Paginas(Impressao imp, string handler, Graphics g)
         {
             int n = 1;
@@ -227,13 +232,13 @@ namespace Paineis.Tests
             Impressao imp;
             using (new System.Threading.Timer(_ => CloseDialogs(), null, 500, 500)) // Page Setup is cancelled
                 imp = new Impressao(Program.PROJECTO.grupoDestinos, true, null, false, false);
-            FieldInfo contando = typeof(Impressao).GetField("_preprocessing", BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo contando = CampoImpressao("_preprocessing");
             contando.SetValue(imp, true);
             Assert.Equal(2, Paginas(imp, "printDoc_PrintPageSimple", null));
-            Assert.Equal(2, typeof(Impressao).GetField("_page", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(imp));
+            Assert.Equal(2, CampoImpressao("_page").GetValue(imp));
 
             contando.SetValue(imp, false);
-            typeof(Impressao).GetField("_d", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(imp, 0);
+            CampoImpressao("_d").SetValue(imp, 0);
             using (Bitmap bmp = new Bitmap(827, 1169))
             {
                 bmp.SetResolution(100, 100);
@@ -273,8 +278,8 @@ namespace Paineis.Tests
                 for (int passo = 0; passo < 2; passo++)
                 {
                     foreach (string f in new[] { "_d", "_i", "_p", "_page" })
-                        typeof(Impressao).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(imp, 0);
-                    typeof(Impressao).GetField("_preprocessing", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(imp, passo == 0);
+                        CampoImpressao(f).SetValue(imp, 0);
+                    CampoImpressao("_preprocessing").SetValue(imp, passo == 0);
                     paginas[passo] = Paginas(imp, "printDoc_PrintPageFull", g);
                 }
             Assert.True(paginas[1] > 1);
